@@ -1,0 +1,12 @@
+namespace RALTAZA.Advantage
+{
+		/// <summary>
+		/// The order goes from least strict, 0, to most strict, 2.
+		/// </summary>
+		public enum CompanyHandleLockedFiscalPeriods : int
+		{
+			Ignore  = 0,
+			Warning = 1,
+			Error   = 2
+		}
+}

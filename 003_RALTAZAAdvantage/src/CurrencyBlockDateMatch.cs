@@ -1,0 +1,11 @@
+namespace RALTAZA.Advantage
+{
+		/// <summary>
+		/// The numbering starts at 1, so a default 0 is not a defined member.
+		/// </summary>
+		public enum CurrencyBlockDateMatch : int
+		{
+			Exact      = 1,
+			OnOrBefore = 2
+		}
+}

@@ -1,0 +1,150 @@
+using System;
+using System.Linq;
+using System.IO;
+using System.Reflection;
+
+using System.Threading;
+using System.Configuration;
+using Newtonsoft.Json;
+
+namespace ImportCSV
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            if (args.Contains("/h"))
+            {
+                Console.WriteLine("/Order runs the command to import orders:\n" +
+                    "To import order files into Sage 300:\n" +
+                    "Define the following in the config file:\n" +
+                    "Sage 300 Username\n" +
+                    "Sage 300 Password\n" +
+                    "Sage 300 Database name\n" +
+                    "Delimiter\n" +
+                    "File location to search for new orders\n" +
+                    "File location to move succesful imports to\n" +
+                    "File location to move failed imports to\n" +
+                    "Version of Sage300 Installed. 2021 = 68, 2020 = 67, etc.\n"
+                    );
+
+            }
+
+            if (args.Contains("/Order") || args.Contains("/order") || args.Contains("/Orders") || args.Contains("/orders"))
+            {
+                OESage300 oesage300 = new OESage300();
+
+                string fileLocation = ConfigurationManager.AppSettings["fileLocation"];
+                string userName = ConfigurationManager.AppSettings["username"];
+                string password = ConfigurationManager.AppSettings["password"];
+                string database = ConfigurationManager.AppSettings["database"];
+                string iFile = ConfigurationManager.AppSettings["succesfullyImportedFileLocation"];
+                string fFile = ConfigurationManager.AppSettings["failedImportedFileLocation"];
+
+                string[] filePaths = Directory.GetFiles(fileLocation);
+
+                bool IamFilesThere = false;
+
+                if ((filePaths.Length == 0))
+                {
+                    IamFilesThere = false;
+                }
+                else
+                {
+                    IamFilesThere = true;
+                }
+
+
+                // The session is only started when the folder has at least one file of any kind.
+                if (IamFilesThere)
+                {
+                    //Session section
+                    Console.WriteLine("Attempting to start the session.");
+                    oesage300.StartSession(userName, password, database);
+                    Console.WriteLine("Success!");
+
+                    foreach (var filepath in filePaths)
+                    {
+                        // The extension match is case sensitive, so ".CSV" files are left in
+                        // place.
+                        if (Path.GetExtension(filepath) == ".csv")
+                        {
+                            try
+                            {
+                                OrderEntry orderEntry = new OrderEntry();
+
+                                Console.WriteLine("Loading header detail!");
+
+                                orderEntry.ImportHeaderFromCsv(filepath);
+
+                                Console.WriteLine("Loading line detail!");
+
+                                orderEntry.ImportDetailFromCsv(filepath);
+
+                                oesage300.NewSage300Order(orderEntry, userName);
+
+                                // The move happens before the log is written, so a failed log
+                                // write sends an already imported file through the catch block.
+                                File.Move(filepath, iFile + "\\" + Path.GetFileName(filepath));
+
+                                string output = JsonConvert.SerializeObject(oesage300.response, Formatting.Indented);
+
+                                System.IO.File.WriteAllText(iFile + "\\" + Path.GetFileName(filepath) + "Results.txt", output);
+
+                            }
+                            catch (Exception e)
+                            {
+                                try
+                                {
+                                    // The file is moved out of the input folder on failure too, so
+                                    // it is not retried on the next run.
+                                    File.Move(filepath, fFile + "\\" + Path.GetFileName(filepath));
+
+                                    // The response may hold the previous file's result if this
+                                    // order failed before the call that sets it.
+                                    string output = JsonConvert.SerializeObject(oesage300.response, Formatting.Indented);
+
+                                    System.IO.File.WriteAllText(fFile + "\\" + Path.GetFileName(filepath) + "Error.txt", output + "\n\n\n" + e.ToString());
+
+
+                                }
+                                catch (Exception e2)
+                                {
+                                    Console.WriteLine("Order Entry failed. Failed to write log file");
+                                    // If the file cannot be moved or the log cannot be written,
+                                    // the whole run stops here and the remaining files are left
+                                    // untouched.
+                                    throw e2;
+                                }
+                            }
+                        }
+                        // Checked after every file, csv or not, so with this switch the run stops
+                        // after the first file in the folder even if it was skipped for its
+                        // extension.
+                        if (args.Contains("/singleorderperrun"))
+                        {
+                            // Exits without disposing the session.
+                            Environment.Exit(0);
+                        }
+                        if (args.Contains("/adddelay"))
+                        {
+                            // With this switch there is a 90 second pause after each file,
+                            // including after the last one and after skipped non-csv files.
+                            Thread.Sleep(90000);
+                        }
+                    }
+
+                    // Dispose is looked up by reflection on the session type held by OESage300, so
+                    // the session is only released after the loop finishes; early exits skip it.
+                    MethodInfo method = oesage300.typeSession.GetMethod("Dispose", new Type[0]);
+                    if (method == null)
+                        throw new Exception("Dispose method not found for Session type.");
+                    method.Invoke(oesage300.sessionOE, null);
+
+                }
+            }
+        }
+    }
+
+
+}
