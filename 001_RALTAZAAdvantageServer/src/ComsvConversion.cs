@@ -6,16 +6,6 @@ using System.Linq;
 
 // Advantage namespaces.
 using RALTAZA.Advantage;
-using RALTAZA.Advantage.BusDoc;
-using RALTAZA.Advantage.CMSvr;
-using RALTAZA.Advantage.DBLink;
-using RALTAZA.Advantage.DBSvr;
-using RALTAZA.Advantage.Invoking;
-using RALTAZA.Advantage.Lookup;
-using RALTAZA.Advantage.Messages;
-using RALTAZA.Advantage.Reports;
-using RALTAZA.Advantage.Session;
-using RALTAZA.Advantage.Views;
 
 namespace RALTAZA.Advantage.Server
 {
@@ -75,20 +65,20 @@ namespace RALTAZA.Advantage.Server
 		/// <summary>
 		/// Convert the incoming COM data type to all supported organizations.
 		/// </summary>
-		public static RALTAZA.Advantage.Session.Organization[] ConvertOrganizations(
+		public static RALTAZA.Advantage.Server.Session.Organization[] ConvertOrganizations(
 			int count,
 			Byte[] comOrgs)
 		{
 			BinaryReader reader = new BinaryReader(new MemoryStream(comOrgs));
-			RALTAZA.Advantage.Session.Organization[] orgs =
-				new RALTAZA.Advantage.Session.Organization[count];
+			RALTAZA.Advantage.Server.Session.Organization[] orgs =
+				new RALTAZA.Advantage.Server.Session.Organization[count];
 
 			// The buffer must hold at least count records. A count of 0 returns an empty array,
 			// and a negative count throws when the array is allocated.
 			for (int iIndex = 0; iIndex < count; iIndex++)
 			{
-				RALTAZA.Advantage.Session.Organization org =
-					new RALTAZA.Advantage.Session.Organization();
+				RALTAZA.Advantage.Server.Session.Organization org =
+					new RALTAZA.Advantage.Server.Session.Organization();
 				// ID and SystemID keep their trailing padding, so they are always exactly 6
 				// characters long.
 				org.ID = ReadCharDirectNoTrim(ref reader, SIZEOF_ORGID);
@@ -107,16 +97,16 @@ namespace RALTAZA.Advantage.Server
 				switch (value)
 				{
 					case 0:
-						org.Type = OrganizationType.Small;
+						org.Type = OrganizationType.System;
 						break;
 
 					case 1:
-						org.Type = OrganizationType.Large;
+						org.Type = OrganizationType.Company;
 						break;
 
 					case 2:
 					default:
-						org.Type = OrganizationType.None;
+						org.Type = OrganizationType.Combined;
 						break;
 				}
 
@@ -162,12 +152,12 @@ namespace RALTAZA.Advantage.Server
 		/// Convert the incoming COM data type to the type data required by
 		/// Advantage Session.
 		/// </summary>
-		public static RALTAZA.Advantage.Session.Currency ConvertCurrency(
+		public static RALTAZA.Advantage.Server.Session.Currency ConvertCurrency(
 			Byte[] comCur)
 		{
 			BinaryReader reader = new BinaryReader(new MemoryStream(comCur));
-			RALTAZA.Advantage.Session.Currency cur =
-				new RALTAZA.Advantage.Session.Currency();
+			RALTAZA.Advantage.Server.Session.Currency cur =
+				new RALTAZA.Advantage.Server.Session.Currency();
 			cur.Code = ReadCharDirect(
 				ref reader, SIZEOF_CURRENCY_CODE);
 			cur.Description = ReadCharDirect(
@@ -205,12 +195,12 @@ namespace RALTAZA.Advantage.Server
 		/// Convert the incoming COM data type to the type required to
 		/// access Advantage Session.
 		/// </summary>
-		public static RALTAZA.Advantage.Session.CurrencyRate ConvertRate(
+		public static RALTAZA.Advantage.Server.Session.CurrencyRate ConvertRate(
 			Byte[] comRate)
 		{
 			BinaryReader reader = new BinaryReader(new MemoryStream(comRate));
-			RALTAZA.Advantage.Session.CurrencyRate rate =
-				new RALTAZA.Advantage.Session.CurrencyRate();
+			RALTAZA.Advantage.Server.Session.CurrencyRate rate =
+				new RALTAZA.Advantage.Server.Session.CurrencyRate();
 			rate.HomeCurrency = ReadCharDirect(ref reader, SIZEOF_CURRENCY_CODE);
 			rate.RateType = ReadCharDirect(ref reader, SIZEOF_RATE_TYPE_CODE);
 			rate.SourceCurrency = ReadCharDirect(ref reader, SIZEOF_CURRENCY_CODE);
@@ -261,18 +251,18 @@ namespace RALTAZA.Advantage.Server
 		/// Convert the incoming COM data type to all supported applications
 		/// of which the calling user is authorized to receive.
 		/// </summary>
-		public static RALTAZA.Advantage.DBLink.AppInfo[] ConvertApplication(
+		public static RALTAZA.Advantage.Server.DBLink.AppInfo[] ConvertApplication(
 			int count,
 			Byte[] comApps)
 		{
 			BinaryReader reader = new BinaryReader(new MemoryStream(comApps));
-			RALTAZA.Advantage.DBLink.AppInfo[] apps =
-				new RALTAZA.Advantage.DBLink.AppInfo[count];
+			RALTAZA.Advantage.Server.DBLink.AppInfo[] apps =
+				new RALTAZA.Advantage.Server.DBLink.AppInfo[count];
 
 			for (int iIndex = 0; iIndex < count; iIndex++)
 			{
-				RALTAZA.Advantage.DBLink.AppInfo app =
-					new RALTAZA.Advantage.DBLink.AppInfo();
+				RALTAZA.Advantage.Server.DBLink.AppInfo app =
+					new RALTAZA.Advantage.Server.DBLink.AppInfo();
 				app.Selector = ReadCharDirect(
 					ref reader, SIZEOF_PGMID);
 				app.Sequence = ReadCharDirect(
@@ -307,13 +297,13 @@ namespace RALTAZA.Advantage.Server
 		/// Convert the incoming COM data type to a .NET type that describes
 		/// a Company.
 		/// </summary>
-		public static RALTAZA.Advantage.DBLink.CompanyInfo
+		public static RALTAZA.Advantage.Server.DBLink.CompanyInfo
 			ConvertCompany(
 				Byte[] comCompany)
 		{
 			BinaryReader reader = new BinaryReader(new MemoryStream(comCompany));
-			RALTAZA.Advantage.DBLink.CompanyInfo company =
-				new RALTAZA.Advantage.DBLink.CompanyInfo();
+			RALTAZA.Advantage.Server.DBLink.CompanyInfo company =
+				new RALTAZA.Advantage.Server.DBLink.CompanyInfo();
 
 			// This layout is read with no padding skips, so every field must stay in exactly this
 			// order and size. Inserting, removing or resizing one shifts every later field.

@@ -117,7 +117,7 @@ namespace RALTAZA.Advantage.Server
 				}
 				// FinalReleaseComObject drops the runtime callable wrapper's count to zero. After
 				// this the COM object cannot be used through any other managed reference to it.
-				Marshal.FinalReleaseComObject(this._comDBLink);
+				if (Marshal.IsComObject(this._comDBLink)) Marshal.FinalReleaseComObject(this._comDBLink);
 				// Nulling the field makes a later Clear call skip the release.
 				this._comDBLink = null;
 			}
@@ -1253,13 +1253,13 @@ namespace RALTAZA.Advantage.Server
 				// re-throw exception, to be handled further up the chain
 				throw e;
 			}
-			return new Session.CurrencyTable(
-				curCode,
-				rateType,
-				description,
-				dateMatch,
-				rateOperator,
-				sourceOfRates);
+			return new Session.CurrencyTable {
+				CurrencyCode = curCode,
+				RateType = rateType,
+				Description = description,
+				DateMatch = (CurrencyDateMatch)dateMatch,
+				RateOperator = (CurrencyRateOperator)rateOperator,
+				SourceOfRates = sourceOfRates };
 		}
 
 		/// <summary>
@@ -1271,7 +1271,7 @@ namespace RALTAZA.Advantage.Server
 
 			try
 			{
-				this._comDBLink.CurGetCurRate(homeCurrency, rateType, sourceCurrency, date, type, out buffer);
+				this._comDBLink.CurGetCurRate(homeCurrency, rateType, sourceCurrency, date, (RaltazaCOMSVR.tagSvrRateTypeEnum)type, out buffer);
 			}
 			catch(System.Runtime.InteropServices.COMException ex)
 			{

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using RaltazaCOMSVR;
-using RALTAZA.Advantage.Types;
+using RALTAZA.Advantage;
 
 namespace RALTAZA.Advantage.Server
 {

@@ -1,6 +1,6 @@
 using System;
 using RaltazaCOMSVR;
-using RALTAZA.Advantage.Types;
+using RALTAZA.Advantage;
 
 namespace RALTAZA.Advantage.Server
 {

@@ -1,5 +1,5 @@
 using System;
-using RALTAZA.Advantage.Types;
+using RALTAZA.Advantage;
 using RaltazaCOMSVR;
 using System.Runtime.InteropServices;
 using CrystalDecisions.CrystalReports.Engine;
@@ -63,7 +63,7 @@ namespace RALTAZA.Advantage.Server
 		public void Dispose()
 		{
 			if (_comReport != null)
-				System.Runtime.InteropServices.Marshal.FinalReleaseComObject(_comReport);
+				if (System.Runtime.InteropServices.Marshal.IsComObject(_comReport)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(_comReport);
 			_comReport = null;
 			_trace.Write("Disposed");		// ********** TRACE *************
 		}

@@ -5,7 +5,7 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Lifetime;
 using Microsoft.Win32;
 
-using RALTAZA.Advantage.Types;
+using RALTAZA.Advantage;
 
 namespace RALTAZA.Advantage.Server
 {
@@ -139,7 +139,7 @@ namespace RALTAZA.Advantage.Server
 			if (_comSession != null)
 			{
 				_comSession.Close();
-				System.Runtime.InteropServices.Marshal.FinalReleaseComObject(_comSession);
+				if (System.Runtime.InteropServices.Marshal.IsComObject(_comSession)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(_comSession);
 			}
 
 			_comSession = null;
@@ -170,7 +170,7 @@ namespace RALTAZA.Advantage.Server
 				_trace.Write("before Marshal.ReleaseComObject");
 				// FinalReleaseComObject drops every runtime-callable-wrapper reference at once.
 				// After this line no other holder of the same wrapper can use it.
-				System.Runtime.InteropServices.Marshal.FinalReleaseComObject(_comSession);
+				if (System.Runtime.InteropServices.Marshal.IsComObject(_comSession)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(_comSession);
 				_trace.Write("after Marshal.ReleaseComObject");
 			}
 			_trace.Write("before _comSession = null");
@@ -413,6 +413,17 @@ namespace RALTAZA.Advantage.Server
         }
 
         /// <summary>
+        /// Return the handle of the native session
+        /// </summary>
+        public int SessionHandle
+        {
+            get
+            {
+                return _comSession.SessionHandle;
+            }
+        }
+
+        /// <summary>
         /// Return the name of the current organization
         /// </summary>
         public string CompanyName
@@ -512,20 +523,20 @@ namespace RALTAZA.Advantage.Server
 			switch ((uint)e.ErrorCode)
 			{
 				case A4WCOMSV_SESSION_BAD_OPEN_PARAMS:
-					return SessionExceptionReason.BadOpenParameters;
+					return SessionExceptionReason.BadOpenParams;
 				case A4WCOMSV_ERR_LP_MAXUSERS:
 					_trace.Write("Reached max Lanpak count");
-					return SessionExceptionReason.LicenseMultiUserCountReached;
+					return SessionExceptionReason.LanpakMaxUsers;
 				case A4WCOMSV_SESSION_BAD_SIGNON:
 					return SessionExceptionReason.BadSignon;
 				case A4WCOMSV_BAD_USERID:
 					return SessionExceptionReason.BadUserID;
 				case A4WCOMSV_ERR_TL_MAXUSERS:
-					return SessionExceptionReason.ExceedOrganizationMutlpleUserCount;
+					return SessionExceptionReason.TLMaxUsers;
 				case A4WCOMSV_ERR_TL_NOACCESS:
-					return SessionExceptionReason.NoRecordAccess;
+					return SessionExceptionReason.TLNoAccess;
 				default:
-					return SessionExceptionReason.UnknownReason;
+					return SessionExceptionReason.NotSpecified;
 			}
 		}
 
@@ -600,10 +611,10 @@ namespace RALTAZA.Advantage.Server
 				switch ((uint)e.ErrorCode)
 				{
 					case A4WCOMSV_SESSION_BAD_OPEN_PARAMS:
-						reason = SessionExceptionReason.BadOpenParameters;
+						reason = SessionExceptionReason.BadOpenParams;
 						break;
 					case A4WCOMSV_ERR_LP_MAXUSERS:
-						reason = SessionExceptionReason.LicenseMultiUserCountReached;
+						reason = SessionExceptionReason.LanpakMaxUsers;
 						_trace.Write("Reached max Lanpak count");
 						break;
 					case A4WCOMSV_SESSION_BAD_SIGNON:
@@ -613,13 +624,13 @@ namespace RALTAZA.Advantage.Server
 						reason = SessionExceptionReason.BadUserID;
 						break;
 					case A4WCOMSV_ERR_TL_MAXUSERS:
-						reason = SessionExceptionReason.ExceedOrganizationMutlpleUserCount;
+						reason = SessionExceptionReason.TLMaxUsers;
 						break;
 					case A4WCOMSV_ERR_TL_NOACCESS:
-						reason = SessionExceptionReason.NoRecordAccess;
+						reason = SessionExceptionReason.TLNoAccess;
 						break;
 					default:
-						reason = SessionExceptionReason.UnknownReason;
+						reason = SessionExceptionReason.NotSpecified;
 						break;
 				}
 				throw new SessionException(reason, e);
@@ -661,7 +672,7 @@ namespace RALTAZA.Advantage.Server
 		{
 			if (_sessionInfo == null)
 			{
-				throw new SessionException(SessionExceptionReason.SessionNotYetOpened);
+				throw new SessionException(SessionExceptionReason.NotOpened);
 			}
 		}
 
@@ -1336,7 +1347,7 @@ namespace RALTAZA.Advantage.Server
 					status = MultiuserStatus.Success;
 					break;
 				case RaltazaCOMSVR.tagSvrMultiuserStatus.SvrMultiuserDenied:
-					status = MultiuserStatus.Denied;
+					status = MultiuserStatus.Locked;
 					break;
 			}
 			return status;
@@ -2811,10 +2822,10 @@ namespace RALTAZA.Advantage.Server
 				switch ((uint)e.ErrorCode)
 				{
 					case A4WCOMSV_SESSION_BAD_OPEN_PARAMS:
-						reason = SessionExceptionReason.BadOpenParameters;
+						reason = SessionExceptionReason.BadOpenParams;
 						break;
 					case A4WCOMSV_ERR_LP_MAXUSERS:
-						reason = SessionExceptionReason.LicenseMultiUserCountReached;
+						reason = SessionExceptionReason.LanpakMaxUsers;
 						_trace.Write("Reached max Lanpak count");
 						break;
 					case A4WCOMSV_SESSION_BAD_SIGNON:
@@ -2824,13 +2835,13 @@ namespace RALTAZA.Advantage.Server
 						reason = SessionExceptionReason.BadUserID;
 						break;
 					case A4WCOMSV_ERR_TL_MAXUSERS:
-						reason = SessionExceptionReason.ExceedOrganizationMutlpleUserCount;
+						reason = SessionExceptionReason.TLMaxUsers;
 						break;
 					case A4WCOMSV_ERR_TL_NOACCESS:
-						reason = SessionExceptionReason.NoRecordAccess;
+						reason = SessionExceptionReason.TLNoAccess;
 						break;
 					default:
-						reason = SessionExceptionReason.UnknownReason;
+						reason = SessionExceptionReason.NotSpecified;
 						break;
 				}
 				throw new SessionException(reason, e);
@@ -2863,7 +2874,7 @@ namespace RALTAZA.Advantage.Server
 			{
 				// A flags value of 0 opens an existing link, and any other value creates a new
 				// one. The type is passed through unchanged.
-				comDBLink = _comSession.OpenDBLink(type, flags == 0 ? RaltazaCOMSVR.tagSvrDBLinkFlagsEnum.SvrDBLinkOpenExisting : RaltazaCOMSVR.tagSvrDBLinkFlagsEnum.SvrDBLinkCreateOpenNew);
+				comDBLink = _comSession.OpenDBLink((RaltazaCOMSVR.tagSvrDBLinkType)type, flags == 0 ? RaltazaCOMSVR.tagSvrDBLinkFlagsEnum.SvrDBLinkOpenExisting : RaltazaCOMSVR.tagSvrDBLinkFlagsEnum.SvrDBLinkCreateOpenNew);
 			}
 			catch (System.Runtime.InteropServices.COMException e)
 			{

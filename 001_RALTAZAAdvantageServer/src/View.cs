@@ -145,12 +145,12 @@ namespace RALTAZA.Advantage.Server
             info.TemplateVersion = comView.TemplateVersion;
             // Start from no modes and add one flag per instance setting that is on.
             info.OpenModes = 0;
-            if ( comView.InstanceReadonly ) info.OpenModes |= ViewOpenModes.ReadOnly;
+            if ( comView.InstanceReadonly ) info.OpenModes |= ViewOpenModes.Readonly;
             if ( comView.InstanceUnrevisioned ) info.OpenModes |= ViewOpenModes.UnRevisioned;
             if ( comView.InstanceUnvalidated ) info.OpenModes |= ViewOpenModes.UnValidated;
-            if ( comView.InstanceRawPut ) info.OpenModes |= ViewOpenModes.RawPut;
-            if ( comView.InstanceNoncascading ) info.OpenModes |= ViewOpenModes.NonCascading;
-            if ( comView.InstanceNonheritable ) info.OpenModes |= ViewOpenModes.NonHeritable;
+            if ( comView.InstanceRawPut ) info.OpenModes |= ViewOpenModes.Raw;
+            if ( comView.InstanceNoncascading ) info.OpenModes |= ViewOpenModes.NoCascade;
+            if ( comView.InstanceNonheritable ) info.OpenModes |= ViewOpenModes.NoInherit;
             info.Prefetch = comView.InstancePrefetch;
             return info;
         }
@@ -177,7 +177,7 @@ namespace RALTAZA.Advantage.Server
                 // FinalReleaseComObject drops every runtime reference to this COM object in the
                 // process. Any other wrapper given the same object, such as the XmlView from
                 // GetXmlView, can no longer use it afterwards.
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(_comView);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(_comView)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(_comView);
                 _comView = null;
             }
             _trace.Write("Finalized");
@@ -200,7 +200,7 @@ namespace RALTAZA.Advantage.Server
             if ( _comView != null ) 
             {
                 _comView.Close();
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(_comView);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(_comView)) System.Runtime.InteropServices.Marshal.FinalReleaseComObject(_comView);
                 _comView = null;
             }
 			_trace.Write("Disposed");

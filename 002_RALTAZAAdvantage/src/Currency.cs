@@ -62,7 +62,7 @@ namespace RALTAZA.Advantage
 					{
 						return _parentDBLink.SvrDBLink.CurIsBlockMaster(_svrCurrency.Code, date, blockDateMatch);
 					}
-					catch (Server.DBLinkException exc)
+					catch (DBLinkException exc)
 					{
 						// Managed callers get the server exception itself; COM callers get its
 						// inner error, which becomes the HRESULT they see.
@@ -76,7 +76,7 @@ namespace RALTAZA.Advantage
 					{
 						return _parentSession.SvrSession.CurIsBlockMaster(_svrCurrency.Code, date, blockDateMatch);
 					}
-					catch (Server.SessionException exc)
+					catch (SessionException exc)
 					{
 						if (_parentSession.ManagedClient)
 							throw;
@@ -96,7 +96,7 @@ namespace RALTAZA.Advantage
 						// Passes this currency's code first and the other currency second.
 						return _parentDBLink.SvrDBLink.CurIsBlockConbination(_svrCurrency.Code, currencyCode, date, blockDateMatch);
 					}
-					catch (Server.DBLinkException exc)
+					catch (DBLinkException exc)
 					{
 						if (_parentDBLink.Parent.ManagedClient)
 							throw;
@@ -108,7 +108,7 @@ namespace RALTAZA.Advantage
 					{
 						return _parentSession.SvrSession.CurIsBlockConbination(_svrCurrency.Code, currencyCode, date, blockDateMatch);
 					}
-					catch (Server.SessionException exc)
+					catch (SessionException exc)
 					{
 						if (_parentSession.ManagedClient)
 							throw;
@@ -141,7 +141,7 @@ namespace RALTAZA.Advantage
 					{
 						ret = _parentDBLink.SvrDBLink.CurIsBlockMember(_svrCurrency.Code, date, blockDateMatch, out svrRate);
 					}
-					catch (Server.DBLinkException exc)
+					catch (DBLinkException exc)
 					{
 						if (_parentDBLink.Parent.ManagedClient)
 							throw;
@@ -154,7 +154,7 @@ namespace RALTAZA.Advantage
 					{
 						ret = _parentSession.SvrSession.CurIsBlockMember(_svrCurrency.Code, date, blockDateMatch, out svrRate);
 					}
-					catch (Server.SessionException exc)
+					catch (SessionException exc)
 					{
 						if (_parentSession.ManagedClient)
 							throw;

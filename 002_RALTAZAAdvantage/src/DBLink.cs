@@ -106,7 +106,7 @@ namespace RALTAZA.Advantage
                 view = _svrDBLink.OpenView(viewID.ToUpper(),
                                     0, 0, 0, null, null, out info);
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 // Rethrowing with "throw exc" resets the stack trace, unlike the bare "throw" used
                 // elsewhere.
@@ -133,7 +133,7 @@ namespace RALTAZA.Advantage
             {
                 view = _svrDBLink.OpenView(viewID, openModes, prefetch, openDirectives, openExtra, svrProcessServerSetup, out info);
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 if (_parentSession.ManagedClient)
                     throw exc;
@@ -157,7 +157,7 @@ namespace RALTAZA.Advantage
             {
                 _svrDBLink.CreateViewTables(viewID);
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 // Record the server error code before rethrowing so LastReturnCode still holds it
                 // after the failure.
@@ -176,7 +176,7 @@ namespace RALTAZA.Advantage
             {
                 _svrDBLink.DropViewTables(viewID);
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 _lastReturnCode = exc.DBSError;
                 if (_parentSession.ManagedClient)
@@ -195,7 +195,7 @@ namespace RALTAZA.Advantage
                 // caller.
                 return _svrDBLink.SecCheckForApp(_parentSession.AppID, resourceID);
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 _lastReturnCode = exc.DBSError;
                 if (_parentSession.ManagedClient)
@@ -214,7 +214,7 @@ namespace RALTAZA.Advantage
                 // LastReturnCode.
                 return _svrDBLink.TransactionBegin();
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 _lastReturnCode = exc.DBSError;
                 if (_parentSession.ManagedClient)
@@ -231,7 +231,7 @@ namespace RALTAZA.Advantage
             {
                 return _svrDBLink.TransactionCommit();
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 _lastReturnCode = exc.DBSError;
                 if (_parentSession.ManagedClient)
@@ -248,7 +248,7 @@ namespace RALTAZA.Advantage
             {
                 return _svrDBLink.TransactionRollback();
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 _lastReturnCode = exc.DBSError;
                 if (_parentSession.ManagedClient)
@@ -265,7 +265,7 @@ namespace RALTAZA.Advantage
             {
                 return _svrDBLink.TransactionGetLevel();
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 _lastReturnCode = exc.DBSError;
                 if (_parentSession.ManagedClient)
@@ -286,7 +286,7 @@ namespace RALTAZA.Advantage
                     // A new collection is fetched from the server on every read.
                     svrApps = _svrDBLink.CpGetActiveApps();
                 }
-                catch (Server.DBLinkException exc)
+                catch (DBLinkException exc)
                 {
                     if (_parentSession.ManagedClient)
                         throw;
@@ -315,7 +315,7 @@ namespace RALTAZA.Advantage
                     {
                         _companyInfo = _svrDBLink.CpGetCompany();
                     }
-                    catch (Server.DBLinkException exc)
+                    catch (DBLinkException exc)
                     {
                         if (_parentSession.ManagedClient)
                             throw;
@@ -338,7 +338,7 @@ namespace RALTAZA.Advantage
                 object[] obj = _svrDBLink.ParamGet(viewID, fieldIDs);
                 return obj;
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 if (_parentSession.ManagedClient)
                     throw;
@@ -355,7 +355,7 @@ namespace RALTAZA.Advantage
             {
                 svrSetup = _svrDBLink.GetProcessServerSetup(viewID);
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 if (_parentSession.ManagedClient)
                     throw;
@@ -377,7 +377,7 @@ namespace RALTAZA.Advantage
             {
                 svrCurrency = _svrDBLink.CurGetCurrency(currencyCode);
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 if (_parentSession.ManagedClient)
                     throw;
@@ -401,7 +401,7 @@ namespace RALTAZA.Advantage
             {
                 svrCurTable = _svrDBLink.CurGetCurrencyTable(currencyCode, rateType);
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 if (_parentSession.ManagedClient)
                     throw;
@@ -429,9 +429,9 @@ namespace RALTAZA.Advantage
                 // The three rate methods differ only in the rate kind passed: normal, composite or
                 // floating.
                 svrRate = _svrDBLink.CurGetCurRate(homeCurrency, rateType,
-                                    sourceCurrency, date, Server.Session.CurrencyRateType.NORMAL);
+                                    sourceCurrency, date, Server.Session.CurrencyRateType.Direct);
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 if (_parentSession.ManagedClient)
                     throw;
@@ -458,9 +458,9 @@ namespace RALTAZA.Advantage
             try
             {
                 svrRate = _svrDBLink.CurGetCurRate(homeCurrency, rateType,
-                    sourceCurrency, date, Server.Session.CurrencyRateType.COMPOSITE);
+                    sourceCurrency, date, Server.Session.CurrencyRateType.Composite);
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 if (_parentSession.ManagedClient)
                     throw;
@@ -498,9 +498,9 @@ namespace RALTAZA.Advantage
             try
             {
                 svrRate = _svrDBLink.CurGetCurRate(homeCurrency, rateType,
-                                    sourceCurrency, date, Server.Session.CurrencyRateType.FLOATING);
+                                    sourceCurrency, date, Server.Session.CurrencyRateType.Floating);
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 if (_parentSession.ManagedClient)
                     throw;
@@ -527,7 +527,7 @@ namespace RALTAZA.Advantage
                 // the server as is.
                 return _svrDBLink.GetCurRateTypeDescription(rateType, out rateTypeDescription);
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 if (_parentSession.ManagedClient)
                     throw;
@@ -543,7 +543,7 @@ namespace RALTAZA.Advantage
             {
                 _svrDBLink.CreateProfile(profileID, profileDesc);
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 if (_parentSession.ManagedClient)
                     throw;
@@ -559,7 +559,7 @@ namespace RALTAZA.Advantage
             {
                 _svrDBLink.GetProfiles(out profileIDs, out profileDescs);
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 if (_parentSession.ManagedClient)
                     throw;
@@ -583,7 +583,7 @@ namespace RALTAZA.Advantage
             {
                 return _svrDBLink.GetProfileCustomizations(profileID, uiKey);
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 if (_parentSession.ManagedClient)
                     throw;
@@ -599,7 +599,7 @@ namespace RALTAZA.Advantage
             {
                 _svrDBLink.SaveProfileCustomizations(profileIDs, uiKey, hiddenControls);
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 if (_parentSession.ManagedClient)
                     throw;
@@ -617,7 +617,7 @@ namespace RALTAZA.Advantage
             {
                 return _svrDBLink.GetUserCustomizations(uiKey);
             }
-            catch (Server.DBLinkException exc)
+            catch (DBLinkException exc)
             {
                 if (_parentSession.ManagedClient)
                     throw;
@@ -629,7 +629,7 @@ namespace RALTAZA.Advantage
         /// <summary>
         /// Read straight from the server link on each access.
         /// </summary>
-        public Server.DatabaseSeries Database
+        public DatabaseSeries Database
         {
             get
             {

@@ -9,76 +9,9 @@ namespace RALTAZA.Advantage
 	using System.Runtime.InteropServices;
 
 
-	/// <summary>
-	/// Indicates what to do with locked fiscal periods during financial statements rollup
-	/// </summary>
-	public enum CompanyHandleLockedFiscalPeriods
-	{
-		/// <summary>
-		/// Zero is the default value of this enum, so an uninitialized field or an unset COM value
-		/// reads as Maintain. The values are explicit because ICompanyComInterop exposes this enum
-		/// and COM callers see only the integer, so renumbering would change what existing callers
-		/// mean.
-		/// </summary>
-		Maintain = 0,					// Keep locked periods open
-		/// <summary>
-		/// A COM caller passing any integer other than 0 or 1 still produces a value of this type,
-		/// so code that switches on it needs a default branch.
-		/// </summary>
-		Close = 1,						// Close locked periods
-	}
 
-	/// <summary>
-	/// Indicates what to do with inactive GL accounts during financial statements rollup
-	/// </summary>
-	public enum CompanyHandleInactiveGLAccounts
-	{
-		/// <summary>
-		/// Zero is the default value of this enum, so an unset value keeps inactive accounts rather
-		/// than deleting them. The number is what ICompanyComInterop hands to COM callers, so it
-		/// must not be renumbered.
-		/// </summary>
-		Maintain = 0,					// Keep inactive GL accounts
-		/// <summary>
-		/// This is the only member that removes data. Adding a member before it or changing its
-		/// value would change which integer asks for deletion.
-		/// </summary>
-		Delete = 1,						// Delete inactive GL accounts
-	}
 
-	/// <summary>
-	/// Indicates what to do when nonexistent GL accounts are encountered during financial statements rollup
-	/// </summary>
-	public enum CompanyHandleNonexistentGLAccounts
-	{
-		/// <summary>
-		/// Unlike the other rollup options, the zero default here is the acting choice: an unset
-		/// value means missing accounts get created.
-		/// </summary>
-		Create = 0,						// Create nonexistent GL accounts
-		/// <summary>
-		/// The explicit value 1 is part of the COM contract through
-		/// ICompanyComInterop.HandleNonexistentGLAccounts and must stay fixed.
-		/// </summary>
-		Reject = 1,						// Reject nonexistent GL accounts
-	}
 
-	/// <summary>
-	/// Indicates what to do with Gain/Loss account when a currency table is being deleted
-	/// </summary>
-	public enum CompanyGainLossAccountingMethod
-	{
-		/// <summary>
-		/// Zero is the default value of this enum, so an unset value leaves the account numbers
-		/// alone. The explicit numbering keeps the integer seen by COM callers stable.
-		/// </summary>
-		Ignored = 0,					// Do not clear up GL account numbers
-		/// <summary>
-		/// Callers read this through ICompanyComInterop.GainLossAccountingMethod as the integer 1,
-		/// so the value must not change.
-		/// </summary>
-		Cleared = 1,					// Clear up GL account numbers
-	}
 
 	/// <summary>
 	/// Interface to company.
@@ -221,123 +154,10 @@ namespace RALTAZA.Advantage
 		/// </summary>
 		string LegalName {get;}
 	}
-	/// <summary>
-	/// Currency Symbol display format
-	/// </summary>
-	public enum CurrencySymbolDisplay
-	{
-		/// <summary>
-		/// No symbol display
-		/// </summary>
-		No = 0,
 
-		/// <summary>
-		/// Display to the right without leading space
-		/// </summary>
-		Right = 1,
 
-		/// <summary>
-		/// Display to the left without leading space
-		/// </summary>
-		Left = 2,
 
-		/// <summary>
-		/// Display to the right with leading space
-		/// </summary>
-		RightLeadingSpace = 3,
 
-		/// <summary>
-		/// Display to the left with trailing space
-		/// </summary>
-		LeftTrailingSpace = 4,
-
-		/// <summary>
-		/// Display to the right with trailing space
-		/// </summary>
-		RightTrailingSpace = 5,
-
-		/// <summary>
-		/// Display to the left with leading space
-		/// </summary>
-		LeftLeadingSpace = 6,
-	}
-
-	/// <summary>
-	/// Currency Negative display format
-	/// </summary>
-	public enum CurrencyNegativeDisplay
-	{
-		/// <summary>
-		/// Display with minus sign
-		/// </summary>
-		Minus = 0,
-
-		/// <summary>
-		/// Display in red color
-		/// </summary>
-		Red = 1,
-
-		/// <summary>
-		/// Display in parentheses
-		/// </summary>
-		Parenthesis = 2,
-
-		/// <summary>
-		/// Display amounts with trailing minus ("<c>180.00-</c>")
-		/// </summary>
-		TrailingMinus = 3,
-	}
-
-	/// <summary>
-	/// DateMatch codes
-	/// </summary>
-	[Flags]
-	public enum CurrencyDateMatch
-	{
-		/// <summary>
-		/// No date matching
-		/// </summary>
-		None = 0,				// No date checking for rate.
-
-		/// <summary>
-		/// Upper limit date matching
-		/// </summary>
-		UpperLimit = 1,			// Rate date must be LOWER OR EQUAL TO the supplied transaction date.
-
-		/// <summary>
-		/// Lower limit date matching
-		/// </summary>
-		LowerLimit = 2,			// Rate date must be GREATER OR EQUAL TO the supplied tx'n. date.
-	}
-
-	/// <summary>
-	/// Multiplicative factor to apply on transaction currency amount before exchange in or out of a currency
-	/// </summary>
-	public enum CurrencyRateOperator
-	{
-		/// <summary>
-		/// Divide to convert transaction currency to the other currency
-		/// </summary>
-		Divide=0,			// transaction_currency/currency
-		/// <summary>
-		/// Multiplicative operator to apply on transaction currency amount before exchange in or out of a currency
-		/// </summary>
-		Multiply=1,			// transaction_currency*currency
-	}
-
-	/// <summary>
-	/// Block match.
-	/// </summary>
-	public enum CurrencyBlockDateMatch {
-		/// <summary>
-		/// Exact date match indicating the date argument needs to be EXACTLY the same as the rate table date.
-		/// </summary>
-		Exact = 0,
-		/// <summary>
-		/// Date match, rate date is less than or equal to the current argument.
-		/// </summary>
-		DateMatch = 1,
-	}
 
 	/// <summary>
 	/// Interface to currency.
@@ -618,66 +438,8 @@ namespace RALTAZA.Advantage
 		/// </summary>
 		string SourceOfRates {get;}
 	}
-	/// <summary>
-	/// Database series
-	/// </summary>
-	public enum DatabaseSeries
-	{
-		/// <summary>
-		/// SQL Server database
-		/// </summary>
-		SQL = 0,
 
-		/// <summary>
-		/// MS Access database
-		/// </summary>
-		MSAccess = 2,
-	}
 
-	/// <summary>
-	/// Allowable values are in DBLinkType enum description.
-	/// </summary>
-	public enum DBLinkType
-	{
-		/// <summary>
-		/// DB link for RALTAZA data access
-		/// </summary>
-		Data = 1,
-		/// <summary>
-		/// Product description odbclink for access to description database
-		/// </summary>
-		Desc,
-		/// <summary>
-		/// Internal library usage only
-		/// </summary>
-		Library,
-
-		/// <summary>
-		/// Data link after organization select is called
-		/// </summary>
-		Sel,
-	}
-
-	/// <summary>
-	/// Options on IDBLink.OpenView.
-	/// </summary>
-	[Flags]
-	public enum DBLinkFlags
-	{
-		/// <summary>
-		/// Default invoke option on OpenView and return property will not be invoked and IDBLink returned as a marshal by reference.
-		/// </summary>
-		Default = 0,
-		/// <summary>
-		/// Return property will be invoked on IDBLink object.
-		/// </summary>
-		CallReturnProperty = 1,
-		/// <summary>
-		/// Set the default to return IDBLink by value in OpenView and will be reclaimed by MTS/DCOM garbage collector.
-		/// Connectivity to server is not lost when IDBLink falls out of scope.
-		/// </summary>
-		DefaultByValue = 2,
-	}
 
 	/// <summary>
 	/// Database link.
@@ -969,26 +731,6 @@ namespace RALTAZA.Advantage
 		bool ScreenCustomizationGet (string profileID, string screenKey, out string customizationDefinition);
 	}
 
-	/// <summary>
-	/// Indicates type of error message
-	/// </summary>
-	public enum ErrorPriority
-	{
-		/// <summary>
-		/// Message is information only
-		/// </summary>
-		Information = 0,
-
-		/// <summary>
-		/// Message is warning
-		/// </summary>
-		Warning = 1,
-
-		/// <summary>
-		/// Message is an error
-		/// </summary>
-		Error = 2,
-	}
 
 	/// <summary>
 	/// Interface to an error
@@ -1158,31 +900,6 @@ namespace RALTAZA.Advantage
 		string GenerateErrorFile ();
 	}
 
-	/// <summary>
-	/// FiscalPeriodType affects calculations of DatesFromPeriod and DateToPeriod.
-	/// </summary>
-	public enum FiscalPeriodType
-	{
-		/// <summary>
-		/// Indicates the periods are based on number of days in a period
-		/// </summary>
-		Days = 0,			// Return dates within the week
-
-		/// <summary>
-		/// Indicates the periods are based on number of weeks
-		/// </summary>
-		Weeks = 1,			// Return start and end dates of week
-
-		/// <summary>
-		/// Indicates the periods are based on number of months
-		/// </summary>
-		Months = 2,			// Return dates within the month
-
-		/// <summary>
-		/// Indicates the periods are based on number of quarters
-		/// </summary>
-		Quarters = 3,		// Return start and end dates of quarter period
-	}
 
 	/// <summary>
 	/// Fiscal calendar.
@@ -1409,31 +1126,6 @@ namespace RALTAZA.Advantage
 		void GetCurrentStatus(out bool isRunning, out string label, out int percent);
 	}
 
-	/// <summary>
-	/// Resource locking status values.
-	/// </summary>
-	public enum MultiuserStatus
-	{
-		/// <summary>
-		/// Resource is opened successfully
-		/// </summary>
-		Opened = 0,
-
-		/// <summary>
-		/// Bad resource id string
-		/// </summary>
-		Invalid = 1,
-
-		/// <summary>
-		/// Already locked
-		/// </summary>
-		Locked = 2,
-
-		/// <summary>
-		/// Unable to lock because not locked
-		/// </summary>
-		UnLockable = 3,
-	}
 
 	/// <summary>
 	/// Multiuser API provides extra locking.
@@ -1563,24 +1255,6 @@ namespace RALTAZA.Advantage
 		bool Test (string resource, out bool exclusive);
 	}
 
-	/// <summary>
-	/// Allowable organization type.
-	/// </summary>
-	public enum OrganizationType
-	{
-		/// <summary>
-		/// Regular RALTAZA company database
-		/// </summary>
-		Advantage = 0,
-		/// <summary>
-		/// View-only database used to consolidate multiple RALTAZA Advantage organizations
-		/// </summary>
-		ReportOnly = 1,
-		/// <summary>
-		/// Process server database
-		/// </summary>
-		ProcessServer = 2,
-	}
 
 	/// <summary>
 	/// Organizations.
@@ -1673,26 +1347,6 @@ namespace RALTAZA.Advantage
 		bool SecurityEnabled {get;}
 	}
 
-	/// <summary>
-	/// Print destination.
-	/// </summary>
-	public enum PrintDestination
-	{
-		/// <summary>
-		/// Print to screen.
-		/// </summary>
-		Screen = 0,
-
-		/// <summary>
-		/// Print to printer.
-		/// </summary>
-		Printer,
-
-		/// <summary>
-		/// Print to file.
-		/// </summary>
-		File,
-	}
 
 	/// <summary>
 	/// Print setup.
@@ -1993,46 +1647,6 @@ namespace RALTAZA.Advantage
 		DateTime EndCall(string viewCall, out string data);
 	}
 
-	/// <summary>
-	/// Print format.
-	/// </summary>
-	public enum PrintFormat
-	{
-		/// <summary>
-		/// RALTAZA default report format.
-		/// </summary>
-		RaltazaDefault = 0,
-
-		/// <summary>
-		/// Rich text format for MSWord.
-		/// </summary>
-		RichTextFormat,
-
-		/// <summary>
-		/// Write format for MSWrite.
-		/// </summary>
-		WriteFormat,
-
-		/// <summary>
-		/// WordPerfect format.
-		/// </summary>
-		WordPerfectFormat,
-
-		/// <summary>
-		/// Comma delimited format.
-		/// </summary>
-		CommaDelimitedFormat,
-
-		/// <summary>
-		/// Character delimited format.
-		/// </summary>
-		CharacterDelimitedFormat,
-
-		/// <summary>
-		/// Sidewinder printer file format.
-        /// </summary>
-        SidewinderFormat,
-    }
 
 	/// <summary>
 	/// Interface for report.

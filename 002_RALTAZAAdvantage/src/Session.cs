@@ -301,8 +301,8 @@ namespace RALTAZA.Advantage
                     {
                         // use custom formatter with crypto client channel at the bottom (after the client wants to connect)
                         BinaryClientFormatterSinkProvider fmt = new BinaryClientFormatterSinkProvider();
-                        ClientChannelSinkProvider encrypt = new ClientChannelSinkProvider();
-                        fmt.Next = encrypt;
+                        ClientChannelSinkProvider encryptSink = new ClientChannelSinkProvider();
+                        fmt.Next = encryptSink;
 
                         chan = new TcpClientChannel("", fmt);
                     }
@@ -435,7 +435,7 @@ namespace RALTAZA.Advantage
             {
                 // init must be called prior to open
                 if (ManagedClient)
-                    throw new SessionException(SessionExceptionReason.OpenCalledBeforeInit);
+                    throw new SessionException(SessionExceptionReason.NotInitialized);
                 else
                     throw new COMException();
             }
@@ -473,7 +473,7 @@ namespace RALTAZA.Advantage
             {
                 // init must be called prior to open
                 if (ManagedClient)
-                    throw new SessionException(SessionExceptionReason.OpenCalledBeforeInit);
+                    throw new SessionException(SessionExceptionReason.NotInitialized);
                 else
                     throw new COMException();
             }
@@ -498,7 +498,7 @@ namespace RALTAZA.Advantage
             if (_svrSession == null)
             {
                 if (ManagedClient)
-                    throw new SessionException(SessionExceptionReason.OpenCalledBeforeInit);
+                    throw new SessionException(SessionExceptionReason.NotInitialized);
                 else
                     throw new COMException();
             }
@@ -533,7 +533,7 @@ namespace RALTAZA.Advantage
             {
                 // init must be called prior to open
                 if (ManagedClient)
-                    throw new SessionException(SessionExceptionReason.OpenCalledBeforeInit);
+                    throw new SessionException(SessionExceptionReason.NotInitialized);
                 else
                     throw new COMException();
             }
@@ -656,7 +656,7 @@ namespace RALTAZA.Advantage
         private void CheckSessionOpened()
         {
             if (!IsOpened)
-                throw new SessionException(SessionExceptionReason.SessionNotOpened);
+                throw new SessionException(SessionExceptionReason.NotOpened);
         }
 
         /// <summary>
@@ -780,7 +780,7 @@ namespace RALTAZA.Advantage
             RALTAZA.Advantage.Server.Session.CurrencyRate curRate;
             try
             {
-                curRate = _svrSession.CurGetCurRate(homeCurrency, rateType, sourceCurrency, date, RALTAZA.Advantage.Server.Session.CurrencyRateType.RegularRate);
+                curRate = _svrSession.CurGetCurRate(homeCurrency, rateType, sourceCurrency, date, RALTAZA.Advantage.Server.Session.CurrencyRateType.Direct);
             }
             catch (SessionException x)
             {
@@ -809,7 +809,7 @@ namespace RALTAZA.Advantage
             RALTAZA.Advantage.Server.Session.CurrencyRate curRate;
             try
             {
-                curRate = _svrSession.CurGetCurRate(homeCurrency, rateType, sourceCurrency, date, RALTAZA.Advantage.Server.Session.CurrencyRateType.CompositeRate);
+                curRate = _svrSession.CurGetCurRate(homeCurrency, rateType, sourceCurrency, date, RALTAZA.Advantage.Server.Session.CurrencyRateType.Composite);
             }
             catch (SessionException x)
             {
@@ -838,7 +838,7 @@ namespace RALTAZA.Advantage
             RALTAZA.Advantage.Server.Session.CurrencyRate curRate;
             try
             {
-                curRate = _svrSession.CurGetCurRate(homeCurrency, rateType, sourceCurrency, date, RALTAZA.Advantage.Server.Session.CurrencyRateType.FloatingRate);
+                curRate = _svrSession.CurGetCurRate(homeCurrency, rateType, sourceCurrency, date, RALTAZA.Advantage.Server.Session.CurrencyRateType.Floating);
             }
             catch (SessionException x)
             {
@@ -1784,7 +1784,7 @@ namespace RALTAZA.Advantage
 		public void InternalUpload (System.Int32 key, string filename, System.Int32 root, string subDir, System.Byte [] data, bool more)
 		{
             if (key != _sessionInitKey)
-                throw new SessionException(SessionExceptionReason.Unknown);
+                throw new SessionException(SessionExceptionReason.NotSpecified);
 
             try
             {
@@ -1812,7 +1812,7 @@ namespace RALTAZA.Advantage
         public void InternalDownload (System.Int32 key, int root, string subPath, out string filename, out byte[] data, out bool moreFile, out bool moreData)
 		{
             if (key != _sessionInitKey)
-                throw new SessionException(SessionExceptionReason.Unknown);
+                throw new SessionException(SessionExceptionReason.NotSpecified);
 
             try
             {
@@ -1996,7 +1996,7 @@ namespace RALTAZA.Advantage
             {
                 // init must be called prior to open
                 if (ManagedClient)
-                    throw new SessionException(SessionExceptionReason.OpenCalledBeforeInit);
+                    throw new SessionException(SessionExceptionReason.NotInitialized);
                 else
                     throw new COMException();
             }
@@ -2365,7 +2365,7 @@ namespace RALTAZA.Advantage
                 if (IsOpened)
                     _svrSession.SessionDate = value;
                 else
-                    throw new SessionException(SessionExceptionReason.SessionNotOpened);
+                    throw new SessionException(SessionExceptionReason.NotOpened);
 			}
 		}
         /// <summary>

@@ -106,7 +106,7 @@ namespace RALTAZA.Advantage
             {
                 return (_svrView.FieldGetDynamicInfo(
                     _fieldInfo.ID,
-                    Srvr.View.FieldDynamicInfoType.VirtualType).IsVirtual);
+                    Srvr.View.FieldDynamicInfoType.IsVirtual).IsVirtual);
             }
         }
 
@@ -176,7 +176,7 @@ namespace RALTAZA.Advantage
 
                 ViewFieldPresentationList plist = null;
 
-                if (info.PresentationType == ViewFieldPresentationType.ViewFieldPredefined)
+                if (info.PresentationType == ViewFieldPresentationType.List)
                 {
                     plist = new ViewFieldPresentationList(this, info.PresentationList);
                 }
@@ -206,7 +206,7 @@ namespace RALTAZA.Advantage
             {
                 return (_svrView.FieldGetDynamicInfo(
                     _fieldInfo.ID,
-                    Srvr.View.FieldDynamicInfoType.MinMaxValues).MinValue);
+                    Srvr.View.FieldDynamicInfoType.MinMaxValue).MinValue);
             }
         }
 
@@ -219,7 +219,7 @@ namespace RALTAZA.Advantage
             {
                 return (_svrView.FieldGetDynamicInfo(
                     _fieldInfo.ID,
-                    Srvr.View.FieldDynamicInfoType.MinMaxValues).MaxValue);
+                    Srvr.View.FieldDynamicInfoType.MinMaxValue).MaxValue);
              }
         }
 
@@ -245,7 +245,7 @@ namespace RALTAZA.Advantage
             fieldVal.ID = _fieldInfo.ID;
             fieldVal.Value = newValue;
 
-            _svrView.FieldSetValue(fieldVal, verify);
+            _svrView.BlkPut(new Srvr.View.FieldValue[] { fieldVal }, verify);
         }
 
         /// <summary>

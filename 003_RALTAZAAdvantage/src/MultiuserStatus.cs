@@ -7,6 +7,7 @@ namespace RALTAZA.Advantage
 		{
 			Success   = 0,
 			Locked    = 1,
-			NotLocked = 2
+			NotLocked = 2,
+			Failure   = 3
 		}
 }

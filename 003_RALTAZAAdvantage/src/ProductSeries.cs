@@ -8,6 +8,7 @@ namespace RALTAZA.Advantage
 			Enterprise    = 1,
 			Corporate     = 4,
 			Discovery     = 5,
-			SmallBusiness = 6
+			SmallBusiness = 6,
+			USAV45        = 7
 		}
 }

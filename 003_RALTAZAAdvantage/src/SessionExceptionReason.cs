@@ -50,6 +50,14 @@ namespace RALTAZA.Advantage
 		/// <summary>
 		/// Not authorized to access this User ID.
 		/// </summary>
-		TLNoAccess     = 9
+		TLNoAccess     = 9,
+		/// <summary>
+		/// The session was created without the key of the .NET wrapper.
+		/// </summary>
+		UnknownISVKey  = 10,
+		/// <summary>
+		/// The Windows account could not be resolved.
+		/// </summary>
+		ErrorInSecurity = 11
 	}
 }

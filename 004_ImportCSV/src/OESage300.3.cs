@@ -1,5 +1,4 @@
 using System;
-using ZalbeTra;
 using System.Reflection;
 using System.Dynamic;
 using System.Security.Cryptography;

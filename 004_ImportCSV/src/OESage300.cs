@@ -30,7 +30,7 @@ namespace ImportCSV
         public object detailsView;
 
         public Response response;
-        public object getLastReturnCode;
+        public dynamic getLastReturnCode;
 
 
         private void LoadAssembly()

@@ -85,7 +85,7 @@ namespace ImportCSV
 
                                 // The move happens before the log is written, so a failed log
                                 // write sends an already imported file through the catch block.
-                                File.Move(filepath, iFile + "\\" + Path.GetFileName(filepath));
+                                File.Move(filepath, Path.Combine(iFile, Path.GetFileName(filepath)));
 
                                 string output = JsonConvert.SerializeObject(oesage300.response, Formatting.Indented);
 
@@ -98,7 +98,7 @@ namespace ImportCSV
                                 {
                                     // The file is moved out of the input folder on failure too, so
                                     // it is not retried on the next run.
-                                    File.Move(filepath, fFile + "\\" + Path.GetFileName(filepath));
+                                    File.Move(filepath, Path.Combine(fFile, Path.GetFileName(filepath)));
 
                                     // The response may hold the previous file's result if this
                                     // order failed before the call that sets it.

@@ -1,0 +1,8 @@
+namespace RALTAZA.Advantage
+{
+		public enum DistFileType : int
+		{
+			COM       = 0,
+			Scriptlet = 1
+		}
+}

@@ -1,0 +1,7 @@
+namespace RALTAZA.Advantage
+{
+		public enum PropertyStatus : int
+		{
+			Success = 0
+		}
+}
