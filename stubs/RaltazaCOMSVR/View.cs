@@ -420,7 +420,15 @@ namespace RaltazaCOMSVR
         public void ExCompose(ref string[] viewIDs, RaltazaSvrView parent)
         {
             _composed.Clear();
-            _composed.Add(parent);
+            foreach (string id in viewIDs)
+            {
+                RaltazaSvrView view;
+                if (parent != null && parent.ViewID.Equals(id, StringComparison.OrdinalIgnoreCase))
+                    view = parent;
+                else
+                    _dbLink.ExOpenViewInstance(id, out view, 0, 0, null, null);
+                _composed.Add(view);
+            }
         }
 
         public void ExGetComposedView(string viewID, out RaltazaSvrView view)
