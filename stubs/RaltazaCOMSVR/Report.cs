@@ -47,7 +47,7 @@ namespace RaltazaCOMSVR
 
         public void PrintReport(out bool webReportGenerated, out string webReportURL)
         {
-            webReportGenerated = false;
+            webReportGenerated = true;
             webReportURL = "";
             if (Destination != PrintDestination.File)
                 return;
