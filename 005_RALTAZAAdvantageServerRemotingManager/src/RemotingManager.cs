@@ -11,11 +11,11 @@ namespace RALTAZA.Advantage.Server
 	public class RemotingManager : MarshalByRefObject
 	{
 		/// <summary>
-		/// The port of the session channel, as the host's setting SessionPort names it.
+		/// The port of the session channel, the host's setting Port, on which it serves RemotingManager and the sessions.
 		/// </summary>
 		public static int SessionPort
 		{
-			get { return int.Parse(ConfigurationManager.AppSettings["SessionPort"] ?? "0"); }
+			get { return int.Parse(ConfigurationManager.AppSettings["Port"] ?? "0"); }
 		}
 
 		public int RequestAccess(string username, string domain, string password)
