@@ -25,6 +25,12 @@ namespace RALTAZA.Tests
                 Assert.Equal("Sample Company Limited", session.CompanyName);
                 Assert.Equal(new DateTime(2026, 12, 14), session.SessionDate);
                 Assert.Equal("OE", session.AppID);
+                using (Session clone = session.Clone("SAMLTD"))
+                {
+                    Assert.True(clone.IsOpened);
+                    Assert.Equal("ADMIN", clone.UserID);
+                    Assert.Equal("SAMLTD", clone.OpenDBLink(DBLinkType.Company, DBLinkFlags.ReadWrite).Company.OrgID);
+                }
             }
         }
 
