@@ -515,7 +515,7 @@ namespace RALTAZA.Advantage.Server
 
 		/// <summary>
 		/// The cast to uint lets the negative ErrorCode match the 0xE00000xx constants. Any code
-		/// not listed here maps to UnknownReason.
+		/// not listed here maps to NotSpecified.
 		/// </summary>
 		private SessionExceptionReason TranslateCOMExceptionError(System.Runtime.InteropServices.COMException e)
 		{
@@ -665,7 +665,7 @@ namespace RALTAZA.Advantage.Server
 		}
 
 		/// <summary>
-		/// Methods that call this throw SessionNotYetOpened before reaching the native session.
+		/// Methods that call this throw NotOpened before reaching the native session.
 		/// Methods that do not call it go straight to the native session whatever its state.
 		/// </summary>
 		private void CheckSessionOpened()

@@ -164,7 +164,7 @@ namespace RALTAZA.Advantage
 
         /// <summary>
         /// The current presentation list for this field,
-        /// NULL if the presentation type is not "ViewFieldPredefined"
+        /// NULL if the presentation type is not "List"
         /// </summary>
         public ViewFieldPresentationList PresentationList
         {
@@ -187,7 +187,7 @@ namespace RALTAZA.Advantage
 
         /// <summary>
         /// The current presentation list for this field,
-        /// NULL if the presentation type is not "ViewFieldPredefined"
+        /// NULL if the presentation type is not "List"
         /// </summary>
         public IViewFieldPresentationList IPresentationList
         {
