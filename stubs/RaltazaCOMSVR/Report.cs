@@ -26,7 +26,6 @@ namespace RaltazaCOMSVR
         public bool Collate { get; set; }
         public PrintFormat Format { get; set; }
         public bool RequiresProcessServerSettings { get { return false; } }
-        internal RaltazaSvrPrintSetup Setup { get; private set; }
 
         public void ReInit()
         {
@@ -36,7 +35,6 @@ namespace RaltazaCOMSVR
             PrintDir = Path.GetTempPath();
             Collate = false;
             Format = PrintFormat.None;
-            Setup = new RaltazaSvrPrintSetup();
         }
 
         public bool SetParam(string name, string value)
@@ -64,7 +62,6 @@ namespace RaltazaCOMSVR
 
         public void PrinterSetup(RaltazaSvrPrintSetup setup)
         {
-            Setup = setup;
             Destination = setup.Destination;
             PrintDir = setup.PrintDir;
         }
@@ -136,11 +133,9 @@ namespace RaltazaCOMSVR
         public string Caption { get; private set; } = "";
         public bool ShowGauge { get; private set; } = true;
         public bool ShowCancel { get; private set; } = true;
-        public bool Cancelled { get; private set; }
 
         public void Cancel()
         {
-            Cancelled = true;
             IsRunning = false;
         }
 

@@ -31,7 +31,6 @@ namespace RaltazaCOMSVR
         static readonly Dictionary<string, object> _properties = new Dictionary<string, object>();
         static readonly Dictionary<string, string> _objectKeys = new Dictionary<string, string>();
         static readonly Dictionary<string, string> _tokens = new Dictionary<string, string>();
-        static readonly Dictionary<string, List<string>> _profiles = new Dictionary<string, List<string>>();
 
         readonly List<object[]> _errors = new List<object[]>();
         readonly Dictionary<int, byte[]> _statusData = new Dictionary<int, byte[]>();
