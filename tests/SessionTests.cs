@@ -58,6 +58,45 @@ namespace RALTAZA.Tests
         }
 
         [Fact]
+        public void TokenFromAnotherSessionSignsOnUntilDeleted()
+        {
+            using (Session first = SignOn())
+            {
+                first.CreateUserToken(60, out string token);
+                using (Session second = new Session())
+                {
+                    second.Init("", "OE", "OE1100", "68A");
+                    second.OpenWithToken(token, new DateTime(2026, 12, 14), 0);
+                    Assert.Equal("ADMIN", second.UserID);
+                    Assert.Equal("SAMLTD", second.CompanyID);
+                }
+                first.DeleteUserToken(token);
+                using (Session third = new Session())
+                {
+                    third.Init("", "OE", "OE1100", "68A");
+                    SessionException e = Assert.Throws<SessionException>(() => third.OpenWithToken(token, DateTime.Today, 0));
+                    Assert.Equal(SessionExceptionReason.BadSignon, e.Reason);
+                }
+            }
+        }
+
+        [Fact]
+        public void OpenWinSignsOnTheMappedWindowsUserWithItsPassword()
+        {
+            using (Session session = new Session())
+            {
+                session.Init("", "OE", "OE0520", "68A");
+                SessionException e = Assert.Throws<SessionException>(() => session.OpenWin("WORKGROUP", "clerk", "wrong", "SAMLTD", DateTime.Today, 0));
+                Assert.Equal(SessionExceptionReason.BadSignon, e.Reason);
+                session.OpenWin("WORKGROUP", "clerk", "secret", "SAMLTD", new DateTime(2026, 12, 14), 0);
+                Assert.Equal("CLERK", session.UserID);
+                Assert.Equal("SAMLTD", session.CompanyID);
+                session.GetRaltazaUserID("WORKGROUP", "clerk", out string raltazaUserID);
+                Assert.Equal("CLERK", raltazaUserID);
+            }
+        }
+
+        [Fact]
         public void DisposeClosesTheSession()
         {
             Session session = SignOn();

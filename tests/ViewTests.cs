@@ -43,9 +43,13 @@ namespace RALTAZA.Tests
             Assert.True(view.Read(false));
             Assert.Equal("Chairs", view.Fields.FieldByName("DESC").Value);
             Assert.Equal(new DateTime(2026, 12, 14), view.Fields.FieldByName("ORDDATE").Value);
+            string etag = view.GetETag();
+            Assert.True(view.Read(false));
+            Assert.Equal(etag, view.GetETag());
 
             view.Fields.FieldByName("DESC").SetValue("Office chairs", false);
             view.Update();
+            Assert.NotEqual(etag, view.GetETag());
 
             view.Browse("ORDNUMBER >= \"" + _prefix + "\" AND ORDNUMBER <= \"" + _prefix + "Z\"", true);
             Assert.True(view.Fetch(false));

@@ -93,7 +93,7 @@ namespace RALTAZA.Advantage.Server
 				// .NET enum use is byte, but COM uses int. Hence, it requires
 				// a few steps to get it right.
 				Int16 value = reader.ReadInt16();
-				// Every value other than 0 and 1, including 2, maps to None.
+				// Every value other than 0 and 1, including 2, maps to Combined.
 				switch (value)
 				{
 					case 0:

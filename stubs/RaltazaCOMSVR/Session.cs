@@ -30,7 +30,7 @@ namespace RaltazaCOMSVR
 
         static readonly Dictionary<string, object> _properties = new Dictionary<string, object>();
         static readonly Dictionary<string, string> _objectKeys = new Dictionary<string, string>();
-        static readonly Dictionary<string, string> _tokens = new Dictionary<string, string>();
+        static readonly Dictionary<string, Tuple<string, string>> _tokens = new Dictionary<string, Tuple<string, string>>();
 
         readonly List<object[]> _errors = new List<object[]>();
         readonly Dictionary<int, byte[]> _statusData = new Dictionary<int, byte[]>();
@@ -121,8 +121,17 @@ namespace RaltazaCOMSVR
         public void OpenWin(string domain, string winUserID, string password, string sid, string orgID, DateTime sessionDate, int flags, string clientID,
             bool checkStatus, out byte[] returnData)
         {
-            // Windows sign-on is not available to the stand-in: it always refuses.
-            throw Engine.Fail(BAD_SIGNON, "Windows sign-on is not available.");
+            // Windows sign-on's stand-in: the data maps a Windows user and its password to an engine user.
+            XElement user = WindowsUser(domain, winUserID);
+            if (user == null || Engine.Attr(user, "WindowsPassword") != password)
+                throw Engine.Fail(BAD_SIGNON, "Invalid Windows sign-on.");
+            OpenOrg(user, orgID, sessionDate);
+            returnData = new byte[0];
+        }
+
+        static XElement WindowsUser(string domain, string winUserID)
+        {
+            return Engine.All("User").FirstOrDefault(u => Engine.Attr(u, "WindowsUser").Equals(domain + "\\" + winUserID, StringComparison.OrdinalIgnoreCase));
         }
 
         public void CreateSession(string directory, string appID, string pgmName, string appVersion, string userID, string password, string orgID, DateTime sessionDate)
@@ -575,7 +584,7 @@ namespace RaltazaCOMSVR
 
         public string GetRaltazaUserID(string domain, string winUserID)
         {
-            XElement user = Engine.All("User").FirstOrDefault(u => Engine.Attr(u, "WindowsUser").Equals(domain + "\\" + winUserID, StringComparison.OrdinalIgnoreCase));
+            XElement user = WindowsUser(domain, winUserID);
             return user == null ? "" : Engine.Attr(user, "ID");
         }
 
@@ -584,20 +593,18 @@ namespace RaltazaCOMSVR
             CheckOpened();
             token = Guid.NewGuid().ToString("N");
             lock (_tokens)
-                _tokens[token] = UserID;
+                _tokens[token] = Tuple.Create(UserID, CompanyID);
         }
 
         public void DeleteUserToken(string token) { lock (_tokens) _tokens.Remove(token); }
 
         public void OpenWithToken(string token, DateTime sessionDate, int flags, string clientID, bool checkStatus, out byte[] returnData)
         {
-            string userID;
+            Tuple<string, string> signOn;
             lock (_tokens)
-                if (!_tokens.TryGetValue(token, out userID))
+                if (!_tokens.TryGetValue(token, out signOn))
                     throw Engine.Fail(BAD_SIGNON, "Invalid user token.");
-            if (_org == null)
-                throw Engine.Fail(BAD_OPEN_PARAMS, "No organization to open.");
-            OpenOrg(Engine.Find("User", "ID", userID), CompanyID, sessionDate);
+            OpenOrg(Engine.Find("User", "ID", signOn.Item1), signOn.Item2, sessionDate);
             returnData = new byte[0];
         }
 

@@ -277,7 +277,7 @@ namespace RaltazaCOMSVR
         public void ResetRecordNumbers() { }
         public void macroAppend(string command) { }
         public void InternalSet(int settings) { }
-        public string GetETag() { return _current == null ? "" : _current.GetHashCode().ToString("x"); }
+        public string GetETag() { return _current == null ? "" : string.Join("\t", _current).GetHashCode().ToString("x"); }
         public void RevisionCancel(int level) { LastReturnCode = 0; }
         public void RevisionPost(int level) { LastReturnCode = 0; }
         public bool RevisionExists(int level) { return false; }
