@@ -77,6 +77,9 @@ namespace RALTAZA.Tests
                 "SK-1,ORD100,Chairs,2026-12-10,1200,HQ,Ref,PO1,2026-12-20,REP1,1,0,Noon,2026-12-18,A1,2,Ea,150.00,,,,300.00,0,false",
                 "SK-1,ORD100,Chairs,2026-12-10,1200,HQ,Ref,PO1,2026-12-20,REP1,1,0,Noon,2026-12-18,A2,1,Ea,80.00,10,,,72.00,0,false");
             Order("baddate.csv", "SK-2,ORD200,Desks,31-31-2026,1300,,,,,,,,,,B1,1,Ea,80,,,,80,0,false");
+            Order("badquantity.csv", "SK-9,ORD900,Stools,2026-12-10,1200,,,,,,,,,,A1,2.5,Ea,10,,,,,0,false");
+            Order("baddiscount.csv", "SK-10,ORD910,Stools,2026-12-10,1200,,,,,,,,,,A1,1,Ea,10,10%,,,,0,false");
+            Order("badprice.csv", "SK-11,ORD920,Stools,2026-12-10,1200,,,,,,,,,,A1,1,Ea,10,,,,ten,0,false");
             File.WriteAllLines(Path.Combine(_work, "Orders", "missingcolumn.csv"), new[] { "ID,Order number", "SK-3,ORD300" });
             File.WriteAllText(Path.Combine(_work, "Orders", "notes.txt"), "not an order");
 
@@ -92,6 +95,11 @@ namespace RALTAZA.Tests
             Assert.Contains("Invalid value for ORDDATE", Text("Failed", "baddate.csvError.txt"));
             Assert.True(File.Exists(Path.Combine(_work, "Failed", "missingcolumn.csv")));
             Assert.Contains("HeaderValidationException", Text("Failed", "missingcolumn.csvError.txt"));
+            string quantityError = Text("Failed", "badquantity.csvError.txt");
+            Assert.Contains("Invalid input for Quantity: 2.5", quantityError);
+            Assert.Contains("\"erpStatusForSubmittedDocument\": false", quantityError);
+            Assert.Contains("Invalid input for Line discount percentage: 10%", Text("Failed", "baddiscount.csvError.txt"));
+            Assert.Contains("Invalid input for Price: ten", Text("Failed", "badprice.csvError.txt"));
             Assert.Equal(new[] { "notes.txt" }, Directory.GetFiles(Path.Combine(_work, "Orders")).Select(Path.GetFileName));
         }
 
@@ -115,11 +123,12 @@ namespace RALTAZA.Tests
         {
             Order("one.csv", "SK-7,ORD700,One,2026-12-10,1200,,,,,,,,,,A1,1,Ea,10,,,,,0,false");
             Order("two.csv", "SK-8,ORD800,Two,2026-12-10,1200,,,,,,,,,,A1,1,Ea,10,,,,,0,false");
+            File.WriteAllText(Path.Combine(_work, "Orders", "readme.txt"), "not an order");
 
             Run("/Order /singleorderperrun", out int exitCode);
 
             Assert.Equal(0, exitCode);
-            Assert.Single(Directory.GetFiles(Path.Combine(_work, "Orders")));
+            Assert.Single(Directory.GetFiles(Path.Combine(_work, "Orders"), "*.csv"));
             Assert.Single(Directory.GetFiles(Path.Combine(_work, "Imported"), "*.csv"));
         }
     }

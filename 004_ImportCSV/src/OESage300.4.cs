@@ -137,9 +137,8 @@ namespace ImportCSV
                 Task = "QTYORDERED";
                 Console.WriteLine("Task: " + Task);
                 int iQuantity;
-                // Quantity must be a whole number. A value like "2.5" or an empty value leaves
-                // QTYORDERED at its default and blocks on console input, so an unattended run will
-                // stall here until a line is entered.
+                // Quantity must be a whole number. A value like "2.5" or an empty value fails the
+                // order.
                 if (int.TryParse(Quantity, out iQuantity))
                 {
                     object[] fieldByNameEntryQTYORDEREDParameters = { "QTYORDERED" };
@@ -151,7 +150,8 @@ namespace ImportCSV
                 else
                 {
                     Console.WriteLine("Invalid input for Quantity");
-                    Console.ReadLine();
+                    response.erpStatusForSubmittedDocument = false;
+                    throw new Exception("Invalid input for Quantity: " + Quantity);
                 }
 
                 //
@@ -263,9 +263,12 @@ namespace ImportCSV
                 if (LineDiscount != "" && LineDiscount != null)
                 {
                     float fLineDiscount;
-                    // The return value of TryParse is ignored. Text that does not parse, such as
-                    // "10%", is sent as 0, which clears the discount instead of failing.
-                    float.TryParse(LineDiscount, out fLineDiscount);
+                    // Text that does not parse, such as "10%", fails the order.
+                    if (!float.TryParse(LineDiscount, out fLineDiscount))
+                    {
+                        response.erpStatusForSubmittedDocument = false;
+                        throw new Exception("Invalid input for Line discount percentage: " + LineDiscount);
+                    }
                     object[] fieldByNameEntryDISCPERParameters = { "DISCPER" };
                     object fieldByNameEntryDISCPER = fieldByNameMethod.Invoke(fields, fieldByNameEntryDISCPERParameters);
                     object[] fieldByNameValueinsert11 = { fLineDiscount, false };
@@ -327,14 +330,17 @@ namespace ImportCSV
                     decimal.TryParse(currencyValue.ToString(), out sage300LineTotal);
                     
                     decimal skynamoLineTotal;
-                    // Failed parsing leaves skynamoLineTotal at 0. This makes the totals differ
-                    // and leads to a percentage of 100 whenever the ERP total is positive.
-                    decimal.TryParse(Price, out skynamoLineTotal);
+                    // A Price that does not parse fails the order.
+                    if (!decimal.TryParse(Price, out skynamoLineTotal))
+                    {
+                        response.erpStatusForSubmittedDocument = false;
+                        throw new Exception("Invalid input for Price: " + Price);
+                    }
 
                     // Totals are compared after rounding each to a whole number, so differences
                     // under half a unit on either side are ignored. For example 99.60 and 100.40
-                    // both round to 100 and count as equal. A value that fails to parse stays 0
-                    // and is compared as 0.
+                    // both round to 100 and count as equal. An ERP total that fails to parse stays
+                    // 0 and is compared as 0.
                     if (Math.Round(skynamoLineTotal) != Math.Round(sage300LineTotal))
                     {
                         // This warning is set whenever the rounded totals differ, even when the

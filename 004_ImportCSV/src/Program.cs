@@ -71,6 +71,7 @@ namespace ImportCSV
                         {
                             try
                             {
+                                oesage300.response = null;
                                 OrderEntry orderEntry = new OrderEntry();
 
                                 Console.WriteLine("Loading header detail!");
@@ -84,7 +85,8 @@ namespace ImportCSV
                                 oesage300.NewSage300Order(orderEntry, userName);
 
                                 // The move happens before the log is written, so a failed log
-                                // write sends an already imported file through the catch block.
+                                // write sends an already imported file through the catch block,
+                                // which then leaves it where it is.
                                 File.Move(filepath, Path.Combine(iFile, Path.GetFileName(filepath)));
 
                                 string output = JsonConvert.SerializeObject(oesage300.response, Formatting.Indented);
@@ -98,10 +100,11 @@ namespace ImportCSV
                                 {
                                     // The file is moved out of the input folder on failure too, so
                                     // it is not retried on the next run.
-                                    File.Move(filepath, Path.Combine(fFile, Path.GetFileName(filepath)));
+                                    if (File.Exists(filepath))
+                                        File.Move(filepath, Path.Combine(fFile, Path.GetFileName(filepath)));
 
-                                    // The response may hold the previous file's result if this
-                                    // order failed before the call that sets it.
+                                    // The response is null if this order failed before the call
+                                    // that sets it.
                                     string output = JsonConvert.SerializeObject(oesage300.response, Formatting.Indented);
 
                                     System.IO.File.WriteAllText(fFile + "\\" + Path.GetFileName(filepath) + "Error.txt", output + "\n\n\n" + e.ToString());
@@ -118,13 +121,12 @@ namespace ImportCSV
                                 }
                             }
                         }
-                        // Checked after every file, csv or not, so with this switch the run stops
-                        // after the first file in the folder even if it was skipped for its
-                        // extension.
-                        if (args.Contains("/singleorderperrun"))
+                        // Checked after every csv file, so with this switch the run stops after the
+                        // first order; files skipped for their extension don't count.
+                        if (args.Contains("/singleorderperrun") && Path.GetExtension(filepath) == ".csv")
                         {
-                            // Exits without disposing the session.
-                            Environment.Exit(0);
+                            // Leaves the loop; the session is disposed below.
+                            break;
                         }
                         if (args.Contains("/adddelay"))
                         {
@@ -135,7 +137,7 @@ namespace ImportCSV
                     }
 
                     // Dispose is looked up by reflection on the session type held by OESage300, so
-                    // the session is only released after the loop finishes; early exits skip it.
+                    // the session is only released after the loop finishes; a failed log write skips it.
                     MethodInfo method = oesage300.typeSession.GetMethod("Dispose", new Type[0]);
                     if (method == null)
                         throw new Exception("Dispose method not found for Session type.");
