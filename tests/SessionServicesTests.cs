@@ -54,6 +54,7 @@ namespace RALTAZA.Tests
                 Assert.Equal(MultiuserStatus.Success, _session.Multiuser.LockOrg("SAMLTD-" + _id, false));
                 Assert.Equal(MultiuserStatus.Success, other.Multiuser.LockOrg("SAMLTD-" + _id, false));
                 Assert.Equal(MultiuserStatus.Locked, other.Multiuser.RegradeOrg("SAMLTD-" + _id, true));
+                Assert.Equal(MultiuserStatus.Failure, other.Multiuser.RegradeOrg("SAMINC-" + _id, true));
             }
         }
 

@@ -181,7 +181,17 @@ namespace RALTAZA.Advantage
             ITransportHeaders headers,
             Stream stream)
         {
-            sinkStack.Push(this, null);
+            headers["a4wid"] = _id;
+            headers["a4wk"] = _encKey;
+            headers["a4wiv"] = _encIV;
+
+            bool encrypt = _encrypt;
+            if (!encrypt)
+                headers["a4we"] = 0;
+            else
+                stream = Encrypt(stream, _encProvider);
+
+            sinkStack.Push(this, encrypt);
             _nextSink.AsyncProcessRequest(sinkStack, 
                 msg, headers, stream);
         }
@@ -195,6 +205,8 @@ namespace RALTAZA.Advantage
             ITransportHeaders headers,
             Stream stream)
         {
+            if ((bool)state)
+                stream = Decrypt(stream, _encProvider);
             sinkStack.AsyncProcessResponse(headers, stream);
         }
 

@@ -216,7 +216,7 @@ namespace RALTAZA.Advantage
 		{
 			try
 			{
-				return _svrSession.MuLockOrg(orgID, upgrade); 
+				return _svrSession.MuRegradeOrg(orgID, upgrade);
 			}
 			catch(SessionException e)
 			{

@@ -64,6 +64,7 @@ namespace RALTAZA.Advantage
 
         private IChannel _registeredChannel = null;
         private System.Threading.Timer _pingTimer = null;
+        private bool _sharedPingTimer = false;          // true when _pingTimer is the original session's, copied into a clone
         private SpyLog _trace;
         private Version _svrVersion;
 
@@ -101,6 +102,7 @@ namespace RALTAZA.Advantage
             // unwanted accumulation of channels and timer objects
             _registeredChannel = original._registeredChannel;
             _pingTimer = original._pingTimer;
+            _sharedPingTimer = true;
         }
 
         internal RALTAZA.Advantage.Server.Session SvrSession
@@ -130,7 +132,9 @@ namespace RALTAZA.Advantage
 
             if (_pingTimer != null)
             {
-                _pingTimer.Dispose();
+                // a shared timer keeps the original session alive, so only the original stops it
+                if (!_sharedPingTimer)
+                    _pingTimer.Dispose();
                 _pingTimer = null;
             }
         }
@@ -249,7 +253,14 @@ namespace RALTAZA.Advantage
 
         private void PingSession(object state)
         {
-            ((ILease)state).Renew(_sessionTimeout);
+            try
+            {
+                ((ILease)state).Renew(_sessionTimeout);
+            }
+            catch (Exception)
+            {
+                // the server is out of reach; the next call on the session reports it
+            }
         }
 
         /// <summary>
@@ -386,6 +397,12 @@ namespace RALTAZA.Advantage
             {
                 throw;
             }
+
+            // stop the keepalive of a previous connection (a shared one stays with the original session)
+            if (_pingTimer != null && !_sharedPingTimer)
+                _pingTimer.Dispose();
+            _pingTimer = null;
+            _sharedPingTimer = false;
 
             // turn keepalive on or off depending on the server setting
             _sessionTimeout = _svrSession.InactivityTimeout;
@@ -609,11 +626,13 @@ namespace RALTAZA.Advantage
 
                 if (!LookupAccountName(string.Empty, qual, sidBytes, ref cbSid, sb, ref cbDomainLength, ref use))
                 {
+                    Marshal.FreeHGlobal(sidBytes);
                     throw new SessionException(SessionExceptionReason.ErrorInSecurity);
                 }
                 IntPtr sidstring = IntPtr.Zero;
                 if (!ConvertSidToStringSid(sidBytes, ref sidstring))
                 {
+                    Marshal.FreeHGlobal(sidBytes);
                     throw new SessionException(SessionExceptionReason.ErrorInSecurity);
                 }
                 if (sidBytes != IntPtr.Zero)
@@ -2285,6 +2304,7 @@ namespace RALTAZA.Advantage
             try
             {
                 _sessionInfo = func.Invoke(_svrSession);
+                _ondemandPropertiesLoaded = false;
             }
             catch (SessionException x)
             {

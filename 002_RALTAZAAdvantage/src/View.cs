@@ -1101,7 +1101,7 @@ namespace RALTAZA.Advantage
         {
             try
             {
-                _svrView.RevisionCancel(level);
+                _svrView.RevisionPost(level);
             }
             catch (ViewException e)
             {
