@@ -31,6 +31,8 @@ namespace RALTAZA.Tests
                     Assert.Equal("ADMIN", clone.UserID);
                     Assert.Equal("SAMLTD", clone.OpenDBLink(DBLinkType.Company, DBLinkFlags.ReadWrite).Company.OrgID);
                 }
+                using (Session clone = session.Clone("SAMINC"))
+                    Assert.Equal("SAMINC", clone.CompanyID);
             }
         }
 

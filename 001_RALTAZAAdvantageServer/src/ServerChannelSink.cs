@@ -200,7 +200,7 @@ namespace RALTAZA.Advantage.Server
 				out responseHeaders,
 				out responseStream);
 
-			if(encrypt != 0)
+			if(encrypt != 0 && responseStream != null)
 			{
 				responseStream = this.Encrypt(responseStream, provider);
 				provider.Clear();

@@ -154,8 +154,7 @@ namespace RALTAZA.Advantage.Server
 		/// <summary>
 		/// The order here matters. The native session is closed before its COM object is released,
 		/// the timer is stopped, and only then is the shared reference count lowered. A second call
-		/// skips the COM block because _comSession is already null, but it still calls DecRefCount
-		/// again.
+		/// returns at once because _comSession is already null.
 		/// </summary>
 		public void Dispose()
 		{
@@ -163,6 +162,8 @@ namespace RALTAZA.Advantage.Server
 			{
 				_trace.Write("Dispose IsRemote={0}", IsRemote);
 			} 
+			if (_comSession == null)
+				return;
 			if (_comSession != null)
 			{
 				_trace.Write("before _comSession.Close");
@@ -1069,10 +1070,9 @@ namespace RALTAZA.Advantage.Server
 			// The new Session raises the shared reference count, so the caller must Dispose the
 			// clone as well.
 			Session session = new Session(comSession);
-			// Both info objects come from this session's GetSessionInfo, not from the cloned
-			// native session.
-			session._sessionInfo = GetSessionInfo();
-			sessionInfo = GetSessionInfo();	
+			// Both callers get the cloned native session's info.
+			session._sessionInfo = session.GetSessionInfo();
+			sessionInfo = session._sessionInfo;
 			return session;
 		}
 
