@@ -20,7 +20,7 @@ namespace RALTAZA.Advantage
   /// Read from HKEY_CURRENT_USER, so the setting applies to each user separately.
   /// </summary>
   private const string REGKEY_CONFIGURATION                     = @"SOFTWARE\RALTAZA International, Inc.\RALTAZA\Configuration" ;
-  private const string REGVAL_ACCPACADVANTAGE_DISABLETRACEOUTPUT = "DisableRaltazaAdvantageTraceOutput" ;
+  private const string REGVAL_RALTAZAADVANTAGE_DISABLETRACEOUTPUT = "DisableRaltazaAdvantageTraceOutput" ;
   
   private string    _objectName ;
   private string    _instanceName ;
@@ -204,7 +204,7 @@ namespace RALTAZA.Advantage
    RegistryKey  key = Registry.CurrentUser.OpenSubKey( REGKEY_CONFIGURATION ) ;
    if( key != null )
    {
-    object   val = key.GetValue( REGVAL_ACCPACADVANTAGE_DISABLETRACEOUTPUT ) ;
+    object   val = key.GetValue( REGVAL_RALTAZAADVANTAGE_DISABLETRACEOUTPUT ) ;
     
     if( val != null )
     {
@@ -213,7 +213,7 @@ namespace RALTAZA.Advantage
      int     ret = Int32.Parse( val.ToString() ) ;
      
      // Only 0 enables output. Any other integer, such as 1 or -1, disables it.
-     _enableTraceOutput = ret == 0 ? true : false ;
+     _enableTraceOutput = ret == 0 ;
     }
     
     key.Close() ;
