@@ -7,22 +7,21 @@ namespace ImportCSV
     {
         public void EnterItems(OrderEntry ImportedOrder)
         {
-            string Task, ProductCode, Quantity, UnitName, UnitPrice, LineDiscount, Quote, PriceList, Price, Tax, PricesIncTax;
+            string task, ProductCode, Quantity, UnitName, UnitPrice, LineDiscount, Quote, PriceList, Price, Tax, PricesIncTax;
 
             // Line numbers start at 0 and go up by one for each detail line, so the first line is
             // sent with LINENUM 0.
             int iLineNum = 0;
 
-            foreach (Detail OrderItems in ImportedOrder.OrderDetails)
+            foreach (Detail orderItem in ImportedOrder.OrderDetails)
             {
-                Task = "";
                 MethodInfo method = typeView.GetMethod("RecordCreate", new Type[] { typeViewRecordCreate });
                 if (method == null)
                 {
                     throw new Exception("RecordCreate method not found for View type.");
                 }
-                Task = "GETTING LINE ITEM FIELDS";
-                Console.WriteLine("Task: " + Task);
+                task = "GETTING LINE ITEM FIELDS";
+                Console.WriteLine("Task: " + task);
 
                 object[] parameters = new object[1];
                 // Get sage300 Automation proxy object field parameters
@@ -63,79 +62,79 @@ namespace ImportCSV
                 {
                     throw new Exception("SetValue method not found for ViewField type.");
                 }
-                Task = "LINENUM";
-                Console.WriteLine("Task: " + Task);
+                task = "LINENUM";
+                Console.WriteLine("Task: " + task);
                 object[] fieldByNameEntryLINENUMParameters = { "LINENUM" };
                 object fieldByNameEntryLINENUM = fieldByNameMethod.Invoke(fields, fieldByNameEntryLINENUMParameters);
-                object[] fieldByNameValueinsert1 = { iLineNum, false }; //LINENUM with incremented line number varialbe
-                fieldSetValueMethod.Invoke(fieldByNameEntryLINENUM, fieldByNameValueinsert1);
+                object[] fieldByNameValueLINENUM = { iLineNum, false }; //LINENUM with incremented line number varialbe
+                fieldSetValueMethod.Invoke(fieldByNameEntryLINENUM, fieldByNameValueLINENUM);
                 iLineNum++;
 
-                Task = "ASSIGNING ATTRIBUTE VALUES";
-                Console.WriteLine("Task: " + Task);
+                task = "ASSIGNING ATTRIBUTE VALUES";
+                Console.WriteLine("Task: " + task);
 
-                ProductCode = OrderItems.ProductCode;
-                Quantity = OrderItems.Quantity;
-                UnitName = OrderItems.UnitName;
-                UnitPrice = OrderItems.UnitPrice;
-                LineDiscount = OrderItems.LineDiscount;
-                Quote = OrderItems.Quote;
-                PriceList = OrderItems.PriceList;
-                Price = OrderItems.Price;
-                Tax = OrderItems.Tax;
-                PricesIncTax = OrderItems.PricesIncTax;
+                ProductCode = orderItem.ProductCode;
+                Quantity = orderItem.Quantity;
+                UnitName = orderItem.UnitName;
+                UnitPrice = orderItem.UnitPrice;
+                LineDiscount = orderItem.LineDiscount;
+                Quote = orderItem.Quote;
+                PriceList = orderItem.PriceList;
+                Price = orderItem.Price;
+                Tax = orderItem.Tax;
+                PricesIncTax = orderItem.PricesIncTax;
 
                 //
                 // Product code is a required field.
                 //
-                Task = "ITEM";
-                Console.WriteLine("Task: " + Task);
+                task = "ITEM";
+                Console.WriteLine("Task: " + task);
                 object[] fieldByNameEntryITEMIDParameters = { "ITEM" };
                 object fieldByNameEntryITEMID = fieldByNameMethod.Invoke(fields, fieldByNameEntryITEMIDParameters);
-                object[] fieldByNameValueinsert2 = { ProductCode, false };
+                object[] fieldByNameValueITEMID = { ProductCode, false };
                 try
                 {
-                    fieldSetValueMethod.Invoke(fieldByNameEntryITEMID, fieldByNameValueinsert2);
+                    fieldSetValueMethod.Invoke(fieldByNameEntryITEMID, fieldByNameValueITEMID);
                 }
-                catch (Exception InsertEntryQUOFieldSetE)
+                catch (Exception ItemFieldSetError)
                 {
-                    dynamic LastReturnCode1 = getLastReturnCode.Invoke(detailsView, null);
+                    dynamic lastError = getLastReturnCode.Invoke(detailsView, null);
                     // These catch blocks record the failure in the shared response and then
                     // rethrow, so the first failing line stops the whole order and the lines after
                     // it are not processed. The message is built from InnerException and Source,
                     // so an exception without either will itself throw a NullReferenceException
                     // before the response is filled.
-                    string ErrorMsg1 = GetErrorString(LastReturnCode1, ProductCode, "Failed on product set function.", "INNER EXCEPTION: " + InsertEntryQUOFieldSetE.InnerException.ToString()
-                    + "\nMESSAGE: " + InsertEntryQUOFieldSetE.Message.ToString()
-                    + "\nSOURCE: " + InsertEntryQUOFieldSetE.Source.ToString()
-                    + "\nBASE EXCEPTION: " + InsertEntryQUOFieldSetE.GetBaseException().ToString());
+                    string errorString = GetErrorString(lastError, ProductCode, "Failed on product set function.", "INNER EXCEPTION: " + ItemFieldSetError.InnerException.ToString()
+                    + "\nMESSAGE: " + ItemFieldSetError.Message.ToString()
+                    + "\nSOURCE: " + ItemFieldSetError.Source.ToString()
+                    + "\nBASE EXCEPTION: " + ItemFieldSetError.GetBaseException().ToString());
 
                     // All failure paths write the same summary text. Only the error code and
                     // message tell which step failed.
                     response.messageReceivedFromERP = "Skynamo order #" + response.skynamoDocumentNumber + " failed to import into Sage 300.";
-                    response.responseErrorCode = LastReturnCode1;
-                    response.responseErrorMessage = ErrorMsg1;
+                    response.responseErrorCode = lastError;
+                    response.responseErrorMessage = errorString;
                     response.erpStatusForSubmittedDocument = false;
-                    throw InsertEntryQUOFieldSetE;
+                    throw ItemFieldSetError;
                 }
 
                 //
                 // Process commands on item header lines
                 //
-                Task = "PROCESSCMD";
-                Console.WriteLine("Task: " + Task);
+                task = "PROCESSCMD";
+                Console.WriteLine("Task: " + task);
                 object[] fieldByNameEntryPROCESSCMDParameters = { "PROCESSCMD" };
                 object fieldByNameEntryPROCESSCMD = fieldByNameMethod.Invoke(fields, fieldByNameEntryPROCESSCMDParameters);
                 // PROCESSCMD is set right after ITEM and before the quantity, units and prices.
                 // The remaining fields are set on the line after this command is processed.
-                object[] fieldByNameValueinsert3 = { "1", false };
-                fieldSetValueMethod.Invoke(fieldByNameEntryPROCESSCMD, fieldByNameValueinsert3);
+                object[] fieldByNameValuePROCESSCMD = { "1", false };
+                fieldSetValueMethod.Invoke(fieldByNameEntryPROCESSCMD, fieldByNameValuePROCESSCMD);
 
                 //
                 // Set quantity ordered
                 //
-                Task = "QTYORDERED";
-                Console.WriteLine("Task: " + Task);
+                task = "QTYORDERED";
+                Console.WriteLine("Task: " + task);
                 int iQuantity;
                 // Quantity must be a whole number. A value like "2.5" or an empty value fails the
                 // order.
@@ -143,8 +142,8 @@ namespace ImportCSV
                 {
                     object[] fieldByNameEntryQTYORDEREDParameters = { "QTYORDERED" };
                     object fieldByNameEntryQTYORDERED = fieldByNameMethod.Invoke(fields, fieldByNameEntryQTYORDEREDParameters);
-                    object[] fieldByNameValueinsert5 = { iQuantity, false };
-                    fieldSetValueMethod.Invoke(fieldByNameEntryQTYORDERED, fieldByNameValueinsert5);
+                    object[] fieldByNameValueQTYORDERED = { iQuantity, false };
+                    fieldSetValueMethod.Invoke(fieldByNameEntryQTYORDERED, fieldByNameValueQTYORDERED);
 
                 }
                 else
@@ -157,81 +156,81 @@ namespace ImportCSV
                 //
                 // Set order unit
                 //
-                Task = "ORDUNIT";
-                Console.WriteLine("Task: " + Task);
+                task = "ORDUNIT";
+                Console.WriteLine("Task: " + task);
                 // ORDUNIT and BASEUNIT are both given the same UnitName, and both are skipped when
                 // it is empty.
                 if (UnitName != "" && UnitName != null)
                 {
                     object[] fieldByNameEntryORDUNITParameters = { "ORDUNIT" };
                     object fieldByNameEntryORDUNIT = fieldByNameMethod.Invoke(fields, fieldByNameEntryORDUNITParameters);
-                    object[] fieldByNameValueinsert7 = { UnitName, false };
-                    fieldSetValueMethod.Invoke(fieldByNameEntryORDUNIT, fieldByNameValueinsert7);
+                    object[] fieldByNameValueORDUNIT = { UnitName, false };
+                    fieldSetValueMethod.Invoke(fieldByNameEntryORDUNIT, fieldByNameValueORDUNIT);
                 }
 
                 //
                 // Set base unit
                 //
-                Task = "BASEUNIT";
-                Console.WriteLine("Task: " + Task);
+                task = "BASEUNIT";
+                Console.WriteLine("Task: " + task);
                 if (UnitName != "" && UnitName != null)
                 {
                     object[] fieldByNameEntryBASEUNITParameters = { "BASEUNIT" };
                     object fieldByNameEntryBASEUNIT = fieldByNameMethod.Invoke(fields, fieldByNameEntryBASEUNITParameters);
-                    object[] fieldByNameValueinsert8 = { UnitName, false };
-                    fieldSetValueMethod.Invoke(fieldByNameEntryBASEUNIT, fieldByNameValueinsert8);
+                    object[] fieldByNameValueBASEUNIT = { UnitName, false };
+                    fieldSetValueMethod.Invoke(fieldByNameEntryBASEUNIT, fieldByNameValueBASEUNIT);
                 }
 
                 //
                 // Set unit price
                 //
-                Task = "UNITPRICE";
-                Console.WriteLine("Task: " + Task);
+                task = "UNITPRICE";
+                Console.WriteLine("Task: " + task);
                 if (UnitPrice != "" && UnitPrice != null)
                 {
                     object[] fieldByNameEntryUNITPRICEParameters = { "UNITPRICE" };
                     object fieldByNameEntryUNITPRICE = fieldByNameMethod.Invoke(fields, fieldByNameEntryUNITPRICEParameters);
                     // UNITPRICE is passed as the raw string, so how the text is read is left to
                     // the view field.
-                    object[] fieldByNameValueinsert9 = { UnitPrice, false };
-                    fieldSetValueMethod.Invoke(fieldByNameEntryUNITPRICE, fieldByNameValueinsert9);
+                    object[] fieldByNameValueUNITPRICE = { UnitPrice, false };
+                    fieldSetValueMethod.Invoke(fieldByNameEntryUNITPRICE, fieldByNameValueUNITPRICE);
                 }
 
                 //
                 // Set optional assigned quote (quote to order logic)
                 //
-                Task = "QUONUMBER";
-                Console.WriteLine("Task: " + Task);
+                task = "QUONUMBER";
+                Console.WriteLine("Task: " + task);
                 // Quote and price list are set only when provided. They are set after the unit
                 // price, so they may change the price the ERP computes for the line.
                 if (Quote != "" && Quote != null)
                 {
                     object[] fieldByNameEntryQUONUMBERParameters = { "QUONUMBER" };
                     object fieldByNameEntryQUONUMBER = fieldByNameMethod.Invoke(fields, fieldByNameEntryQUONUMBERParameters);
-                    object[] fieldByNameValueinsert10 = { Quote, false };
-                    fieldSetValueMethod.Invoke(fieldByNameEntryQUONUMBER, fieldByNameValueinsert10);
+                    object[] fieldByNameValueQUONUMBER = { Quote, false };
+                    fieldSetValueMethod.Invoke(fieldByNameEntryQUONUMBER, fieldByNameValueQUONUMBER);
                 }
 
                 //
                 // Set optional price list
                 //
-                Task = "PRICELIST";
-                Console.WriteLine("Task: " + Task);
+                task = "PRICELIST";
+                Console.WriteLine("Task: " + task);
                 if (PriceList != "" && PriceList != null)
                 {
                     object[] fieldByNameEntryPRICELISTParameters = { "PRICELIST" };
                     object fieldByNameEntryPRICELIST = fieldByNameMethod.Invoke(fields, fieldByNameEntryPRICELISTParameters);
-                    object[] fieldByNameValueinsert4 = { PriceList, false };
-                    fieldSetValueMethod.Invoke(fieldByNameEntryPRICELIST, fieldByNameValueinsert4);
+                    object[] fieldByNameValuePRICELIST = { PriceList, false };
+                    fieldSetValueMethod.Invoke(fieldByNameEntryPRICELIST, fieldByNameValuePRICELIST);
                 }
 
                 //
                 // Insert the line item fields into the table
                 //
-                Task = "INSERTING ORDER DETAILS";
-                Console.WriteLine("Task: " + Task);
-                MethodInfo InsertMethod1 = typeView.GetMethod("Insert", new Type[0]);
-                if (InsertMethod1 == null)
+                task = "INSERTING ORDER DETAILS";
+                Console.WriteLine("Task: " + task);
+                MethodInfo insertMethod = typeView.GetMethod("Insert", new Type[0]);
+                if (insertMethod == null)
                 {
                     throw new Exception("Insert method not found for View type.");
                 }
@@ -239,18 +238,18 @@ namespace ImportCSV
                 {
                     // Inserting commits the line fields set above. The discount and total checks
                     // that follow change the already inserted line through Update.
-                    InsertMethod1.Invoke(detailsView, null);
+                    insertMethod.Invoke(detailsView, null);
                 }
                 catch (Exception InsertEntryError)
                 {
-                    dynamic LastReturnCode2 = getLastReturnCode.Invoke(detailsView, null);
-                    string ErrorMsg2 = GetErrorString(LastReturnCode2, LastReturnCode2.ToString(), "Failed on line detail insert", "INNER EXCEPTION: " + InsertEntryError.InnerException.ToString()
+                    dynamic lastError = getLastReturnCode.Invoke(detailsView, null);
+                    string errorString = GetErrorString(lastError, lastError.ToString(), "Failed on line detail insert", "INNER EXCEPTION: " + InsertEntryError.InnerException.ToString()
                     + "\nMESSAGE: " + InsertEntryError.Message.ToString()
                     + "\nSOURCE: " + InsertEntryError.Source.ToString()
                     + "\nBASE EXCEPTION: " + InsertEntryError.GetBaseException().ToString());
                     response.messageReceivedFromERP = "Skynamo order #" + response.skynamoDocumentNumber + " failed to import into Sage 300.";
-                    response.responseErrorCode = LastReturnCode2;
-                    response.responseErrorMessage = ErrorMsg2;
+                    response.responseErrorCode = lastError;
+                    response.responseErrorMessage = errorString;
                     response.erpStatusForSubmittedDocument = false;
                     throw InsertEntryError;
                 }
@@ -258,8 +257,8 @@ namespace ImportCSV
                 //
                 // Line Discount
                 //
-                Task = "ADDING ORDER LINE DISCOUNTS";
-                Console.WriteLine("Task: " + Task);
+                task = "ADDING ORDER LINE DISCOUNTS";
+                Console.WriteLine("Task: " + task);
                 if (LineDiscount != "" && LineDiscount != null)
                 {
                     float fLineDiscount;
@@ -271,41 +270,41 @@ namespace ImportCSV
                     }
                     object[] fieldByNameEntryDISCPERParameters = { "DISCPER" };
                     object fieldByNameEntryDISCPER = fieldByNameMethod.Invoke(fields, fieldByNameEntryDISCPERParameters);
-                    object[] fieldByNameValueinsert11 = { fLineDiscount, false };
-                    fieldSetValueMethod.Invoke(fieldByNameEntryDISCPER, fieldByNameValueinsert11);
+                    object[] fieldByNameValueDISCPER = { fLineDiscount, false };
+                    fieldSetValueMethod.Invoke(fieldByNameEntryDISCPER, fieldByNameValueDISCPER);
 
                     //
                     // Apply updates
                     //
-                    MethodInfo UpdateMethod2 = typeView.GetMethod("Update", new Type[0]);
-                    if (UpdateMethod2 == null)
+                    MethodInfo updateMethod = typeView.GetMethod("Update", new Type[0]);
+                    if (updateMethod == null)
                     {
                         throw new Exception("Update method not found for View type.");
                     }
                     try
                     {
-                        UpdateMethod2.Invoke(detailsView, null);
+                        updateMethod.Invoke(detailsView, null);
                     }
-                    catch (Exception InsertEntryError)
+                    catch (Exception UpdateEntryError)
                     {
-                        dynamic LastReturnCode3 = getLastReturnCode.Invoke(detailsView, null);
-                        string ErrorMsg3 = GetErrorString(LastReturnCode3, LastReturnCode3.ToString(), "Failed on details update for discount.", "INNER EXCEPTION: " + InsertEntryError.InnerException.ToString()
-                        + "\nMESSAGE: " + InsertEntryError.Message.ToString()
-                        + "\nSOURCE: " + InsertEntryError.Source.ToString()
-                        + "\nBASE EXCEPTION: " + InsertEntryError.GetBaseException().ToString());
+                        dynamic lastError = getLastReturnCode.Invoke(detailsView, null);
+                        string errorString = GetErrorString(lastError, lastError.ToString(), "Failed on details update for discount.", "INNER EXCEPTION: " + UpdateEntryError.InnerException.ToString()
+                        + "\nMESSAGE: " + UpdateEntryError.Message.ToString()
+                        + "\nSOURCE: " + UpdateEntryError.Source.ToString()
+                        + "\nBASE EXCEPTION: " + UpdateEntryError.GetBaseException().ToString());
                         response.messageReceivedFromERP = "Skynamo order #" + response.skynamoDocumentNumber + " failed to import into Sage 300.";
-                        response.responseErrorCode = LastReturnCode3;
-                        response.responseErrorMessage = ErrorMsg3;
+                        response.responseErrorCode = lastError;
+                        response.responseErrorMessage = errorString;
                         response.erpStatusForSubmittedDocument = false;
-                        throw InsertEntryError;
+                        throw UpdateEntryError;
                     }
                 }
 
                 //
                 // Set order line total and check if change is needed
                 //
-                Task = "ADDING ORDER TOTAL PRICE";
-                Console.WriteLine("Task: " + Task);
+                task = "ADDING ORDER TOTAL PRICE";
+                Console.WriteLine("Task: " + task);
 
                 // The total check runs only when a Price is supplied. Without one, the ERP's
                 // computed total is accepted unchanged.
@@ -313,14 +312,14 @@ namespace ImportCSV
                 {
                     object[] fieldByNameEntryDISORDMISCParameter = { "DISORDMISC" };
                     object fieldByNameEntryDISORDMISC = fieldByNameMethod.Invoke(fields, fieldByNameEntryDISORDMISCParameter);
-                    PropertyInfo currency = typeViewField.GetProperty("Value");
-                    if (currency == null)
+                    PropertyInfo valueProperty = typeViewField.GetProperty("Value");
+                    if (valueProperty == null)
                     {
                         throw new Exception("Value property not found for ViewField type.");
                     }
                     // DISORDMISC is read after the insert and any discount update, so it holds the
                     // line total as the ERP calculated it for this line.
-                    dynamic currencyValue = currency.GetValue(fieldByNameEntryDISORDMISC);
+                    dynamic currencyValue = valueProperty.GetValue(fieldByNameEntryDISORDMISC);
                     
                     decimal sage300LineTotal;
                     sage300LineTotal = 0;
@@ -363,59 +362,59 @@ namespace ImportCSV
                         // price override.
                         if (LineDiscountPercentage > 0 && alwaysOverwrite == "False")
                         {
-                            Task = "DISCPER";
-                            Console.WriteLine("Task: " + Task);
+                            task = "DISCPER";
+                            Console.WriteLine("Task: " + task);
                             object[] fieldByNameEntryDISCPERParameters1 = { "DISCPER" };
                             object fieldByNameEntryDISCPER1 = fieldByNameMethod.Invoke(fields, fieldByNameEntryDISCPERParameters1);
-                            object[] fieldByNameValueinsert12 = { LineDiscountPercentage, false };
-                            fieldSetValueMethod.Invoke(fieldByNameEntryDISCPER1, fieldByNameValueinsert12);
+                            object[] fieldByNameValueDISCPER1 = { LineDiscountPercentage, false };
+                            fieldSetValueMethod.Invoke(fieldByNameEntryDISCPER1, fieldByNameValueDISCPER1);
                         }
                         else
                         {
-                            Task = "PRICEOVER";
-                            Console.WriteLine("Task: " + Task);
+                            task = "PRICEOVER";
+                            Console.WriteLine("Task: " + task);
                             object[] fieldByNameEntryPRICEOVERParameters = { "PRICEOVER" };
                             object fieldByNameEntryPRICEOVER = fieldByNameMethod.Invoke(fields, fieldByNameEntryPRICEOVERParameters);
                             // PRICEOVER is set before PRIUNTPRC so that the unit price written
                             // next replaces the price the ERP computed. The unit price sent is the
                             // raw input UnitPrice, not a value derived from Price. When UnitPrice
                             // is null or empty, that value is still passed.
-                            object[] fieldByNameValueinsert13 = { 1, false };
-                            fieldSetValueMethod.Invoke(fieldByNameEntryPRICEOVER, fieldByNameValueinsert13);
+                            object[] fieldByNameValuePRICEOVER = { 1, false };
+                            fieldSetValueMethod.Invoke(fieldByNameEntryPRICEOVER, fieldByNameValuePRICEOVER);
 
-                            Task = "PRIUNTPRC";
-                            Console.WriteLine("Task: " + Task);
+                            task = "PRIUNTPRC";
+                            Console.WriteLine("Task: " + task);
                             object[] fieldByNameEntryPRIUNTPRCParameters = { "PRIUNTPRC" };
                             object fieldByNameEntryPRIUNTPRC = fieldByNameMethod.Invoke(fields, fieldByNameEntryPRIUNTPRCParameters);
-                            object[] fieldByNameValueinsert14 = { UnitPrice, false };
-                            fieldSetValueMethod.Invoke(fieldByNameEntryPRIUNTPRC, fieldByNameValueinsert14);
+                            object[] fieldByNameValuePRIUNTPRC = { UnitPrice, false };
+                            fieldSetValueMethod.Invoke(fieldByNameEntryPRIUNTPRC, fieldByNameValuePRIUNTPRC);
                             
                         }
 
                         
                         // A second update is needed because the discount or override fields were
                         // set after the line was inserted.
-                        MethodInfo UpdateMethod3 = typeView.GetMethod("Update", new Type[0]);
-                        if (UpdateMethod3 == null)
+                        MethodInfo updateMethod = typeView.GetMethod("Update", new Type[0]);
+                        if (updateMethod == null)
                         {
                             throw new Exception("Update method not found for View type.");
                         }
                         try
                         {
-                            UpdateMethod3.Invoke(detailsView, null);
+                            updateMethod.Invoke(detailsView, null);
                         }
-                        catch (Exception InsertEntryError)
+                        catch (Exception UpdateEntryError)
                         {
-                            dynamic LastReturnCode4 = getLastReturnCode.Invoke(detailsView, null);
-                            string ErrorMsg4 = GetErrorString(LastReturnCode4, LastReturnCode4.ToString(), "Failed on details update.", "INNER EXCEPTION: " + InsertEntryError.InnerException.ToString()
-                            + "\nMESSAGE: " + InsertEntryError.Message.ToString()
-                            + "\nSOURCE: " + InsertEntryError.Source.ToString()
-                            + "\nBASE EXCEPTION: " + InsertEntryError.GetBaseException().ToString());
+                            dynamic lastError = getLastReturnCode.Invoke(detailsView, null);
+                            string errorString = GetErrorString(lastError, lastError.ToString(), "Failed on details update.", "INNER EXCEPTION: " + UpdateEntryError.InnerException.ToString()
+                            + "\nMESSAGE: " + UpdateEntryError.Message.ToString()
+                            + "\nSOURCE: " + UpdateEntryError.Source.ToString()
+                            + "\nBASE EXCEPTION: " + UpdateEntryError.GetBaseException().ToString());
                             response.messageReceivedFromERP = "Skynamo order #" + response.skynamoDocumentNumber + " failed to import into Sage 300.";
-                            response.responseErrorCode = LastReturnCode4;
-                            response.responseErrorMessage = ErrorMsg4;
+                            response.responseErrorCode = lastError;
+                            response.responseErrorMessage = errorString;
                             response.erpStatusForSubmittedDocument = false;
-                            throw InsertEntryError;
+                            throw UpdateEntryError;
                         }
                     }
                 }

@@ -174,8 +174,8 @@ namespace ImportCSV
             {
                 task = "REFERENCE";
                 Console.WriteLine("Task: " + task);
-                var reqFrmCustField = fieldByNameMethod.Invoke(fieldsValue, new object[] { "REFERENCE" });
-                setValueMethod.Invoke(reqFrmCustField, new object[] { CustomerReference, false });
+                var referenceField = fieldByNameMethod.Invoke(fieldsValue, new object[] { "REFERENCE" });
+                setValueMethod.Invoke(referenceField, new object[] { CustomerReference, false });
             }
 
             /// JSON: CUSTOMER PO NUMBER -> SAGE: PONUMBER
@@ -281,9 +281,8 @@ namespace ImportCSV
 
             //Gettting the Sage document number
             var ordnumberDocField = fieldByNameMethod.Invoke(fieldsValue, new object[] { "ORDNUMBER" });
-            dynamic docNumField = ordnumberDocField;
             var docNumProperty = typeViewField.GetProperty("Value");
-            dynamic docNumValue = docNumProperty.GetValue(docNumField);
+            dynamic docNumValue = docNumProperty.GetValue(ordnumberDocField);
             Console.WriteLine("Skynamo order " + skynamoOrderId.ToString() + " imported as " + docNumValue.ToString());
 
             // Fetch successful, create response message

@@ -129,38 +129,37 @@ namespace ImportCSV
 
             // The slot order in each Compose array is positional and must not be reordered, or
             // views get linked in the wrong roles.
-            Array columnDetailsView = Array.CreateInstance(typeView, 6);
-            columnDetailsView.SetValue(detailsView, 0);
-            columnDetailsView.SetValue(docHistView, 1);
-            columnDetailsView.SetValue(bomView, 2);
-            columnDetailsView.SetValue(recurrenceView, 3);
-            columnDetailsView.SetValue(paymentsView, 4);
-            columnDetailsView.SetValue(shipmentsView, 5);
-            object[] composeParams = new object[] { columnDetailsView };
+            Array headerComposedViews = Array.CreateInstance(typeView, 6);
+            headerComposedViews.SetValue(detailsView, 0);
+            headerComposedViews.SetValue(docHistView, 1);
+            headerComposedViews.SetValue(bomView, 2);
+            headerComposedViews.SetValue(recurrenceView, 3);
+            headerComposedViews.SetValue(paymentsView, 4);
+            headerComposedViews.SetValue(shipmentsView, 5);
+            object[] composeParams = new object[] { headerComposedViews };
             composeView.Invoke(headerView, composeParams);
 
-            // Despite its name, this array is passed to the details view. Its first slot is the
-            // header, followed by the detail-level subviews.
-            Array columHeaderView = Array.CreateInstance(typeView, 6);
-            columHeaderView.SetValue(headerView, 0);
-            columHeaderView.SetValue(serialsView, 1);
-            columHeaderView.SetValue(observationsView, 2);
-            columHeaderView.SetValue(documentsView, 3);
-            columHeaderView.SetValue(lotsView, 4);
-            columHeaderView.SetValue(taxCodesView, 5);
-            composeParams[0] = columHeaderView;
+            // The details view's first slot is the header, followed by the detail-level subviews.
+            Array detailsComposedViews = Array.CreateInstance(typeView, 6);
+            detailsComposedViews.SetValue(headerView, 0);
+            detailsComposedViews.SetValue(serialsView, 1);
+            detailsComposedViews.SetValue(observationsView, 2);
+            detailsComposedViews.SetValue(documentsView, 3);
+            detailsComposedViews.SetValue(lotsView, 4);
+            detailsComposedViews.SetValue(taxCodesView, 5);
+            composeParams[0] = detailsComposedViews;
             // The details view is composed after the header view has already been composed once.
             composeView.Invoke(detailsView, composeParams);
 
-            composeParams[0] = columnDetailsView;
+            composeParams[0] = headerComposedViews;
             // The header is composed a second time with its original array, now that the details
             // view has its own links.
             composeView.Invoke(headerView, composeParams);
 
-            Array columBomView = Array.CreateInstance(typeView, 2);
-            columBomView.SetValue(headerView, 0);
-            columBomView.SetValue(detailsView, 1);
-            composeParams[0] = columBomView;
+            Array bomComposedViews = Array.CreateInstance(typeView, 2);
+            bomComposedViews.SetValue(headerView, 0);
+            bomComposedViews.SetValue(detailsView, 1);
+            composeParams[0] = bomComposedViews;
             composeView.Invoke(bomView, composeParams);
 
             // These three subviews take the header as their only link, so one array is shared

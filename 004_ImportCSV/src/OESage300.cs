@@ -74,7 +74,7 @@ namespace ImportCSV
 
         private string GetErrorString(int errorCode, string extraInfoID, string extraInfoValue, string exception = "")
         {
-            string result = "";
+            string result;
             if (errorMap.ContainsKey(errorCode))
             {
                 // The format is "value - message - id". For example, code 1023 with value "SO1"

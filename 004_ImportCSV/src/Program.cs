@@ -38,25 +38,16 @@ namespace ImportCSV
                 string userName = ConfigurationManager.AppSettings["username"];
                 string password = ConfigurationManager.AppSettings["password"];
                 string database = ConfigurationManager.AppSettings["database"];
-                string iFile = ConfigurationManager.AppSettings["succesfullyImportedFileLocation"];
-                string fFile = ConfigurationManager.AppSettings["failedImportedFileLocation"];
+                string importedFileLocation = ConfigurationManager.AppSettings["succesfullyImportedFileLocation"];
+                string failedFileLocation = ConfigurationManager.AppSettings["failedImportedFileLocation"];
 
                 string[] filePaths = Directory.GetFiles(fileLocation);
 
-                bool IamFilesThere = false;
-
-                if ((filePaths.Length == 0))
-                {
-                    IamFilesThere = false;
-                }
-                else
-                {
-                    IamFilesThere = true;
-                }
+                bool filesFound = filePaths.Length > 0;
 
 
                 // The session is only started when the folder has at least one file of any kind.
-                if (IamFilesThere)
+                if (filesFound)
                 {
                     //Session section
                     Console.WriteLine("Attempting to start the session.");
@@ -87,11 +78,11 @@ namespace ImportCSV
                                 // The move happens before the log is written, so a failed log
                                 // write sends an already imported file through the catch block,
                                 // which then leaves it where it is.
-                                File.Move(filepath, Path.Combine(iFile, Path.GetFileName(filepath)));
+                                File.Move(filepath, Path.Combine(importedFileLocation, Path.GetFileName(filepath)));
 
                                 string output = JsonConvert.SerializeObject(oesage300.response, Formatting.Indented);
 
-                                System.IO.File.WriteAllText(iFile + "\\" + Path.GetFileName(filepath) + "Results.txt", output);
+                                System.IO.File.WriteAllText(importedFileLocation + "\\" + Path.GetFileName(filepath) + "Results.txt", output);
 
                             }
                             catch (Exception e)
@@ -101,13 +92,13 @@ namespace ImportCSV
                                     // The file is moved out of the input folder on failure too, so
                                     // it is not retried on the next run.
                                     if (File.Exists(filepath))
-                                        File.Move(filepath, Path.Combine(fFile, Path.GetFileName(filepath)));
+                                        File.Move(filepath, Path.Combine(failedFileLocation, Path.GetFileName(filepath)));
 
                                     // The response is null if this order failed before the call
                                     // that sets it.
                                     string output = JsonConvert.SerializeObject(oesage300.response, Formatting.Indented);
 
-                                    System.IO.File.WriteAllText(fFile + "\\" + Path.GetFileName(filepath) + "Error.txt", output + "\n\n\n" + e.ToString());
+                                    System.IO.File.WriteAllText(failedFileLocation + "\\" + Path.GetFileName(filepath) + "Error.txt", output + "\n\n\n" + e.ToString());
 
 
                                 }
