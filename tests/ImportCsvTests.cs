@@ -28,7 +28,7 @@ namespace RALTAZA.Tests
         static string FindRoot()
         {
             string dir = Path.GetDirectoryName(new Uri(typeof(ImportCsvTests).Assembly.CodeBase).LocalPath);
-            while (!Directory.Exists(Path.Combine(dir, "004_ImportCSV")))
+            while (!Directory.Exists(Path.Combine(dir, "ImportCSV")))
                 dir = Path.GetDirectoryName(dir);
             return dir;
         }
@@ -40,7 +40,7 @@ namespace RALTAZA.Tests
 
         string Run(string arguments, out int exitCode)
         {
-            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(Root, "004_ImportCSV", "bin", "Debug", "net48", "ImportCSV.exe") + "\" " + arguments)
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(Root, "ImportCSV", "bin", "Debug", "net48", "ImportCSV.exe") + "\" " + arguments)
             {
                 WorkingDirectory = _work,
                 UseShellExecute = false,
