@@ -114,7 +114,7 @@ namespace RALTAZA.Advantage.Server
 				// 6+60+6+2+2+4 = 80 bytes, so record i starts at byte i*80.
 				reader.ReadInt16(); // so next is aligned
 
-				org.SecurityEnabled = reader.ReadInt32() == 0 ? false : true;
+				org.SecurityEnabled = reader.ReadInt32() != 0;
 
 				orgs[iIndex] = org;
 			}
@@ -224,7 +224,7 @@ namespace RALTAZA.Advantage.Server
 					unchecked((int)decimalValue.Lo32),
 					unchecked((int)decimalValue.Mid32),
 					unchecked((int)decimalValue.Hi32),
-					decimalValue.Sign == 0 ? false : true, decimalValue.Scale);
+					decimalValue.Sign != 0, decimalValue.Scale);
 
 			// The spread follows the rate directly with the same 16-byte layout. Every field is
 			// overwritten, so nothing carries over from the rate.
@@ -238,7 +238,7 @@ namespace RALTAZA.Advantage.Server
 					unchecked((int)decimalValue.Lo32),
 					unchecked((int)decimalValue.Mid32),
 					unchecked((int)decimalValue.Hi32),
-					decimalValue.Sign == 0 ? false : true, decimalValue.Scale);
+					decimalValue.Sign != 0, decimalValue.Scale);
 
 			rate.DateMatch = (CurrencyDateMatch)reader.ReadInt16();
 
@@ -285,7 +285,7 @@ namespace RALTAZA.Advantage.Server
 				// offset 10, IsInstalled sits at 12, and each record is 16 bytes.
 				reader.ReadByte(); // align integer value
 				app.DataLevel = reader.ReadInt16();
-				app.IsInstalled = reader.ReadInt32() == 0 ? false : true;
+				app.IsInstalled = reader.ReadInt32() != 0;
 
 				apps[iIndex] = app;
 			}
@@ -319,7 +319,7 @@ namespace RALTAZA.Advantage.Server
 			company.Country = ReadCharDirect(ref reader, SIZEOF_COMP_COUNTRY);
 			company.LocationType = ReadCharDirect(ref reader, SIZEOF_COMP_LOCATION_TYPE);
 			company.LocationCode = ReadCharDirect(ref reader, SIZEOF_COMP_LOCATION_CODE);
-			company.PhoneFormat = reader.ReadInt16() == 0 ? false : true;
+			company.PhoneFormat = reader.ReadInt16() != 0;
 			company.Phone = ReadCharDirect(ref reader, SIZEOF_COMP_PHONE);
 			company.Fax = ReadCharDirect(ref reader, SIZEOF_COMP_FAX);
 			company.Contact = ReadCharDirect(ref reader, SIZEOF_COMP_CONTACT);
@@ -328,10 +328,10 @@ namespace RALTAZA.Advantage.Server
 			company.FiscalPeriods = reader.ReadInt16();
 			company.FourPeriodQuarter = reader.ReadInt16();
 			company.HomeCurrency = ReadCharDirect(ref reader, SIZEOF_CURRENCY_CODE);
-			company.Multicurrency = reader.ReadInt16() == 0 ? false : true;
+			company.Multicurrency = reader.ReadInt16() != 0;
 			company.RateType = ReadCharDirect(ref reader, SIZEOF_RATE_TYPE_CODE);
 			company.SessionWarnDays = reader.ReadInt16();
-			company.EuroCurrency = reader.ReadInt16() == 0 ? false : true;
+			company.EuroCurrency = reader.ReadInt16() != 0;
 			company.ReportingCurrency = ReadCharDirect(ref reader, SIZEOF_CURRENCY_CODE);
 			company.HandleLockedFiscalPeriods = (CompanyHandleLockedFiscalPeriods)(reader.ReadInt16());
 			company.HandleInactiveGLAccounts = (CompanyHandleInactiveGLAccounts)(reader.ReadInt16());
