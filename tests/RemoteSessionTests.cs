@@ -22,9 +22,9 @@ namespace RALTAZA.Tests
             using (RegistryKey config = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\RALTAZA International, Inc.\RALTAZA\Configuration"))
                 config.SetValue("RemotingCustomChannel", 0);
             string root = Path.GetDirectoryName(new Uri(typeof(RemoteSessionTests).Assembly.CodeBase).LocalPath);
-            while (!Directory.Exists(Path.Combine(root, "005_RALTAZAAdvantageServerRemotingManager")))
+            while (!Directory.Exists(Path.Combine(root, "RALTAZA.Advantage.Server.RemotingManager")))
                 root = Path.GetDirectoryName(root);
-            string exe = Path.Combine(root, "005_RALTAZAAdvantageServerRemotingManager", "host", "bin", "Debug", "net48", "RALTAZA.Advantage.Server.RemotingHost.exe");
+            string exe = Path.Combine(root, "RALTAZA.Advantage.Server.RemotingManager", "host", "bin", "Debug", "net48", "RALTAZA.Advantage.Server.RemotingHost.exe");
             _host = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
             Assert.StartsWith("Listening", _host.StandardOutput.ReadLine());
         }
