@@ -34,7 +34,7 @@ namespace RALTAZA.Advantage
 				++_position;
 				// After the last element the position keeps growing on each call, and MoveNext
 				// stays false until Reset.
-				return (_position < _appsObj._svrApps.Length) ? true : false;
+				return _position < _appsObj._svrApps.Length;
 			}
 
 			public void Reset()

@@ -412,10 +412,10 @@ namespace RALTAZA.Advantage
 
                 _trace.Write("Ping interval: {0} ms", pingInterval);
 
-                ILease lease = (ILease)(((MarshalByRefObject)_svrSession).GetLifetimeService());
+                ILease lease = (ILease)_svrSession.GetLifetimeService();
 
-                TimerCallback foo = new TimerCallback(PingSession);
-                _pingTimer = new System.Threading.Timer(foo, lease, pingInterval, pingInterval);
+                TimerCallback pingCallback = new TimerCallback(PingSession);
+                _pingTimer = new System.Threading.Timer(pingCallback, lease, pingInterval, pingInterval);
             }
 
             // check if server requested encryption or not

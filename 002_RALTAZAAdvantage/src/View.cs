@@ -325,7 +325,7 @@ namespace RALTAZA.Advantage
             View[] viewArray = Array.ConvertAll<IView, View>(views, delegate(IView v) { 
                 if (v == null) return null;
                 View vx = v as View;
-                if (v is View == false)
+                if (!(v is View))
                 {
                     throw new System.ArgumentException("For this method the views must actually be views or null pointers");
                 }
@@ -685,7 +685,7 @@ namespace RALTAZA.Advantage
 
         public bool GotoRecordNumber(int recordNumber)
         {
-            return _svrView.GotoRecordNumber(recordNumber, (int[])null).Success;
+            return _svrView.GotoRecordNumber(recordNumber, null).Success;
         }
 
         /// <summary>
